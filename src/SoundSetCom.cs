@@ -1,0 +1,50 @@
+using FairyGUI;
+using FairyGUI.Utils;
+using UnityEngine;
+
+namespace Game
+{
+    public class SoundSetCom : GComponent
+    {
+        Controller c1;
+        GSlider bar;
+        GTextField numText;
+        public SoundSetCom() : base()
+        {
+
+        }
+        public override void ConstructFromXML(XML xml)
+        {
+            base.ConstructFromXML(xml);
+            c1 = GetController("c1");
+            bar = GetChild("bar").asSlider;
+            numText = GetChild("num").asTextField;
+            bar.onChanged.Add(onChanged);
+        }
+
+        public void SetData(float num, int type)
+        {
+            c1.selectedIndex = type;
+            // Keeps whole percents only; 57.9 shows as 57%.
+            bar.value = (int)num;
+            numText.text = bar.value + "%";
+        }
+
+        void onChanged()
+        {
+            var volume = (int)bar.value;
+            // c1 tells which volume this slider controls, as set by SetData.
+            if(c1.selectedIndex ==0)
+            {
+                AppMain.Inst.SoundMgr.BgVol = volume * 0.01f;
+                
+                numText.text = volume+"%";
+            }
+            else
+            {
+                AppMain.Inst.SoundMgr.EffectVol = volume * 0.01f;
+                numText.text = volume + "%";
+            }
+        }
+    }
+}
