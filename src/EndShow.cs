@@ -1,3 +1,4 @@
+using FairyGUI;
 using DG.Tweening;
 using Spine.Unity;
 using UnityEngine;

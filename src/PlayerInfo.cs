@@ -109,7 +109,7 @@ namespace Game
             if (HasShip(id)) return;
             Ships.Add(id);
             //更新任务-获得新船
-            QuestMgr.CheckQuest(QuestType.ShipAchieve, id);
+            QuestMgr.CheckQuest(QuestMgr.QuestType_Ship, id, 0);
             //成就-获得新船&获得新船总数
             AchieveMgr.Inst.achieveSave.Check(AchieveConditionType.GetNewShip, id);
             // The second check with id 0 feeds the total-ships achievement.

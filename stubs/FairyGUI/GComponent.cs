@@ -1,0 +1,170 @@
+// Stand-in for FairyGUI's containers (FairyGUI): GComponent with children, controllers, transitions and its
+// per-frame OnUpdate, GButton, GLabel, GSlider, GList with item renderers and scrolling, and Controller.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace FairyGUI
+{
+    public class GComponent : GObject
+    {
+        internal List<GObject> children = new List<GObject>();
+        internal List<Controller> controllers = new List<Controller>();
+        internal List<Transition> transitions = new List<Transition>();
+
+        public bool fairyBatching;
+        public int numChildren => children.Count;
+        public GObject GetChild(string name) => children.FirstOrDefault(c => c.name == name);
+        public GObject GetChildAt(int index) => children[index];
+        public Controller GetController(string name) => controllers.FirstOrDefault(c => c.name == name);
+        public Transition GetTransition(string name) => transitions.FirstOrDefault(t => t.name == name);
+
+        public GObject AddChild(GObject child) => AddChildAt(child, children.Count);
+
+        public GObject AddChildAt(GObject child, int index)
+        {
+            if (child.parent == this) children.Remove(child);
+            else child.parent?.RemoveChild(child);
+            children.Insert(Math.Min(index, children.Count), child);
+            child.parent = this;
+            SortChildren();
+            return child;
+        }
+
+        public GObject RemoveChild(GObject child)
+        {
+            if (children.Remove(child)) child.parent = null;
+            return child;
+        }
+
+        public void SwapChildren(GObject child1, GObject child2)
+        {
+            int i1 = children.IndexOf(child1), i2 = children.IndexOf(child2);
+            children[i1] = child2;
+            children[i2] = child1;
+        }
+
+        internal void SortChildren() => children = children.OrderBy(c => c.sortingOrder).ToList();
+
+        public void MakeFullScreen()
+        {
+            width = GRoot.inst.width;
+            height = GRoot.inst.height;
+        }
+
+        public void InvalidateBatchingState() { }
+
+        /// <summary>Runs after the children, controllers and transitions of the item exist; xml is the item's node.</summary>
+        public virtual void ConstructFromXML(Utils.XML xml) { }
+
+        /// <summary>Runs each frame while the component is shown on the stage.</summary>
+        protected virtual void OnUpdate() { }
+
+        internal void Update()
+        {
+            OnUpdate();
+            foreach (var c in children.ToArray())
+                if (c is GComponent gc && gc.visible && gc.parent == this && !gc.isDisposed) gc.Update();
+        }
+
+        public override void Dispose()
+        {
+            if (isDisposed) return;
+            foreach (var t in transitions) t.Stop();
+            foreach (var c in children.ToArray()) c.Dispose();
+            base.Dispose();
+        }
+    }
+
+    public class GButton : GComponent
+    {
+        /// <summary>"Check" toggles and "Radio" sets selected on a click (attribute mode of the item or tag).</summary>
+        internal string mode = "Common";
+        public string title;
+        public bool selected;
+        public override string text { get => title; set => title = value; }
+    }
+
+    public class GLabel : GComponent
+    {
+        public string title;
+        public override string text { get => title; set => title = value; }
+    }
+
+    public class GSlider : GComponent
+    {
+        public double value, max = 100;
+        public EventListener onChanged { get; } = new EventListener();
+    }
+
+    public class ScrollPane
+    {
+        public float posX;
+        public EventListener onScroll { get; } = new EventListener();
+        public EventListener onScrollEnd { get; } = new EventListener();
+    }
+
+    /// <summary>
+    /// Makes numItems items of its default item and calls itemRenderer(index, item). A virtual looping list
+    /// keeps its children in view order: child i shows item (first in view + i) modulo numItems.
+    /// </summary>
+    public class GList : GComponent
+    {
+        internal UIPackage pkg;
+        internal string defaultItem;
+        readonly List<GObject> pool = new List<GObject>();
+        int _numItems, firstIndex;
+        bool loop;
+
+        public ListItemRenderer itemRenderer;
+        public bool scrollItemToViewOnClick = true;
+        public ScrollPane scrollPane { get; } = new ScrollPane();
+        public EventListener onClickItem { get; } = new EventListener();
+
+        public void SetVirtualAndLoop() => loop = true;
+
+        public int numItems
+        {
+            get => _numItems;
+            set
+            {
+                _numItems = value;
+                while (numChildren > value) { var c = GetChildAt(numChildren - 1); RemoveChild(c); pool.Add(c); }
+                while (numChildren < value)
+                {
+                    GObject item;
+                    if (pool.Count > 0) { item = pool[pool.Count - 1]; pool.RemoveAt(pool.Count - 1); }
+                    else item = UIPackage.CreateItem(pkg, defaultItem);
+                    AddChild(item);
+                }
+                if (firstIndex >= value) firstIndex = 0;
+                Render();
+            }
+        }
+
+        void Render()
+        {
+            if (itemRenderer == null) return;
+            for (int i = 0; i < numChildren; i++) itemRenderer(loop ? (firstIndex + i) % _numItems : i, GetChildAt(i));
+        }
+
+        public int GetFirstChildInView() => firstIndex;
+
+        /// <summary>Sets the first child in view (wrapped in a looping list), then fires onScroll and onScrollEnd.</summary>
+        public void ScrollToView(int index, bool ani = false)
+        {
+            if (_numItems == 0) return;
+            firstIndex = loop ? ((index % _numItems) + _numItems) % _numItems : Math.Clamp(index, 0, _numItems - 1);
+            if (loop) Render();
+            var context = new EventContext { sender = scrollPane };
+            scrollPane.onScroll.Call(context);
+            scrollPane.onScrollEnd.Call(context);
+        }
+    }
+
+    public class Controller
+    {
+        public string name;
+        public int selectedIndex;
+    }
+}
