@@ -107,6 +107,7 @@ namespace Game
             UIObjectFactory.SetPackageItemExtension(UIPackage.GetItemURL(pkgName, "PicCom"), typeof(BuyuPicCom));
             UIObjectFactory.SetPackageItemExtension(UIPackage.GetItemURL(pkgName, "BunyuTime"), typeof(BuyuTime));
             UIObjectFactory.SetPackageItemExtension(UIPackage.GetItemURL(pkgName, "QteEndShow"), typeof(QteEndShowCom));
+            UIObjectFactory.SetPackageItemExtension(UIPackage.GetItemURL(pkgName, "QuestTargetCom"), typeof(QuestTargetCom));
         }
         protected override void OnShown()
         {

@@ -239,6 +239,7 @@ namespace Game
         public GameObject CreateWeather()
         {
             GameObject go = CreateModel(WeatherPrefabPath);
+            go.AddComponent<WeatherCom>();
             return go;
         }
 

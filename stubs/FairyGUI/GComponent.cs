@@ -106,7 +106,8 @@ namespace FairyGUI
 
     /// <summary>
     /// Makes numItems items of its default item and calls itemRenderer(index, item). A virtual looping list
-    /// keeps its children in view order: child i shows item (first in view + i) modulo numItems.
+    /// makes as many children as fit its width and keeps them in view order: child i shows item
+    /// (first in view + i) modulo numItems.
     /// </summary>
     public class GList : GComponent
     {
@@ -129,16 +130,23 @@ namespace FairyGUI
             set
             {
                 _numItems = value;
-                while (numChildren > value) { var c = GetChildAt(numChildren - 1); RemoveChild(c); pool.Add(c); }
-                while (numChildren < value)
-                {
-                    GObject item;
-                    if (pool.Count > 0) { item = pool[pool.Count - 1]; pool.RemoveAt(pool.Count - 1); }
-                    else item = UIPackage.CreateItem(pkg, defaultItem);
-                    AddChild(item);
-                }
+                Fill(value);
+                // A virtual looping list holds as many children as fit its width, whatever the item count.
+                if (loop && value > 0 && width > 0 && GetChildAt(0).width > 0) Fill((int)Math.Ceiling(width / GetChildAt(0).width));
                 if (firstIndex >= value) firstIndex = 0;
                 Render();
+            }
+        }
+
+        void Fill(int count)
+        {
+            while (numChildren > count) { var c = GetChildAt(numChildren - 1); RemoveChild(c); pool.Add(c); }
+            while (numChildren < count)
+            {
+                GObject item;
+                if (pool.Count > 0) { item = pool[pool.Count - 1]; pool.RemoveAt(pool.Count - 1); }
+                else item = UIPackage.CreateItem(pkg, defaultItem);
+                AddChild(item);
             }
         }
 

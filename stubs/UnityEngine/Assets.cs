@@ -1,6 +1,5 @@
 // Stand-in for Unity's assets and their loading (UnityEngine): Resources reading the Resources folder by
 // file kind, TextAsset, Texture2D, Sprite, AudioClip, Material, and the blank art of placeholder objects.
-using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -21,7 +20,7 @@ namespace UnityEngine
             switch (Path.GetExtension(file).ToLowerInvariant())
             {
                 case ".json": case ".txt": case ".xml": case ".bytes":
-                    return new TextAsset(File.ReadAllBytes(file)) { name = name };
+                    return new TextAsset(File.ReadAllText(file)) { name = name };
                 case ".prefab":
                     // A prefab asset: a blank placeholder kept out of the frame loop; Instantiate clones it.
                     var go = new GameObject(name) { IsPlaceholder = true };
@@ -37,9 +36,8 @@ namespace UnityEngine
 
     public class TextAsset : Object
     {
-        public TextAsset(byte[] bytes) { this.bytes = bytes; }
-        public byte[] bytes { get; }
-        public string text => System.Text.Encoding.UTF8.GetString(bytes);
+        public TextAsset(string text) { this.text = text; }
+        public string text { get; }
     }
 
     public class Texture2D : Object { }

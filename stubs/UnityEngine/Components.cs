@@ -28,7 +28,7 @@ namespace UnityEngine
         // Plain mapping: a world point is the screen point of the same coordinates.
         public Vector3 WorldToScreenPoint(Vector3 p) => p;
         public Vector3 ScreenToWorldPoint(Vector3 p) => p;
-        public Ray ScreenPointToRay(Vector3 p) => new Ray(p, new Vector3(0, 0, 1));
+        public Ray ScreenPointToRay(Vector3 p) => default;
     }
 
     public struct Resolution { }
@@ -40,11 +40,7 @@ namespace UnityEngine
         public static Resolution[] resolutions => new[] { new Resolution() };
     }
 
-    public struct Ray
-    {
-        public Vector3 origin, direction;
-        public Ray(Vector3 origin, Vector3 direction) { this.origin = origin; this.direction = direction; }
-    }
+    public struct Ray { }
 
     public class Collider2D : Behaviour { }
 

@@ -27,12 +27,13 @@ namespace UnityEngine
         public static void Step()
         {
             Time.Advance(FrameTime);
+            ForEachLive(b => { if (!b.started) { b.started = true; b.Call("Start"); } });
             fixedAccum += Time.deltaTime;
             while (fixedAccum >= Time.fixedDeltaTime)
             {
                 fixedAccum -= Time.fixedDeltaTime;
                 Time.inFixedStep = true;
-                ForEachLive(b => b.Call("FixedUpdate"));
+                ForEachLive(b => { if (b.started) b.Call("FixedUpdate"); });
                 Time.inFixedStep = false;
             }
             ForEachLive(b => { if (!b.started) { b.started = true; b.Call("Start"); } });

@@ -46,7 +46,7 @@ namespace UnityEngine
     }
 
     /// <summary>Kept in PlayerPrefs.json under Application.persistentDataPath: read when first needed (again when
-    /// the folder changes), rewritten on each Set and on Save.</summary>
+    /// the folder changes), rewritten on each Set.</summary>
     public static class PlayerPrefs
     {
         static Dictionary<string, object> values;
@@ -69,21 +69,18 @@ namespace UnityEngine
             }
         }
 
-        static void Set(string key, object value) { Values[key] = value; Save(); }
+        static void Set(string key, object value)
+        {
+            Values[key] = value;
+            Directory.CreateDirectory(Application.persistentDataPath);
+            File.WriteAllText(FilePath, JsonConvert.SerializeObject(values));
+        }
 
         public static void SetInt(string key, int value) => Set(key, (long)value);
         public static void SetFloat(string key, float value) => Set(key, (double)value);
         public static void SetString(string key, string value) => Set(key, value);
         public static int GetInt(string key, int defaultValue = 0) => Values.TryGetValue(key, out var v) && v is long l ? (int)l : defaultValue;
         public static float GetFloat(string key, float defaultValue = 0f) => Values.TryGetValue(key, out var v) && v is double d ? (float)d : defaultValue;
-        public static string GetString(string key, string defaultValue = "") => Values.TryGetValue(key, out var v) && v is string s ? s : defaultValue;
-        public static bool HasKey(string key) => Values.ContainsKey(key);
-
-        public static void Save()
-        {
-            Directory.CreateDirectory(Application.persistentDataPath);
-            File.WriteAllText(FilePath, JsonConvert.SerializeObject(Values));
-        }
     }
 
     /// <summary>Maps public instance fields only (as Unity's JsonUtility does), through Newtonsoft.Json.</summary>
