@@ -160,7 +160,7 @@ namespace Game
             Vector3 endv = new Vector3(this.fishtemp.endJumpParam[2],this.fishtemp.endJumpParam[3],startv.z);
             // Jump length is template 999's beat count times the beat interval; it is divided by
             // gameSpeed when passed to the curve.
-            c.SetData(startv, endv, centerv, (AppMain.Inst.ConfigMgr.BuyuElementConfig.Get(999).moveBeats*BuyuManager.Inst.timediff));
+            c.SetData(startv, centerv, endv, (AppMain.Inst.ConfigMgr.BuyuElementConfig.Get(999).moveBeats*BuyuManager.Inst.timediff));
             c.flip = true;
             if(this.timebc == null)
             {
