@@ -169,7 +169,7 @@ namespace Game
 
         private void onClickTeam()
         {
-
+            AppMain.Inst.ViewMgr.GetView<TeamPanel>("TeamPanel").Show();
         }
 
         #endregion

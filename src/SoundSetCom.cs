@@ -25,8 +25,8 @@ namespace Game
         public void SetData(float num, int type)
         {
             c1.selectedIndex = type;
-            // Keeps whole percents only; 57.9 shows as 57%.
-            bar.value = (int)num;
+            // Rounds to whole percents: a slider set to 40 stores 0.39999998, which shows as 40%.
+            bar.value = (int)(num + 0.5f);
             numText.text = bar.value + "%";
         }
 

@@ -23,13 +23,17 @@ namespace Tests
                 .Concat(new[] { typeof(GEventCenter<string>), typeof(GEventCenter<short>) });
             var fields = types.SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 .Where(f => !f.IsLiteral && !f.IsInitOnly).ToArray();
-            return fields.Select(f => (f, f.GetValue(null))).ToArray();
+            return fields.Select(f => (f, Copy(f.GetValue(null)))).ToArray();
         }
+
+        // A static collection is put back as a new copy of its first contents.
+        static object Copy(object value) =>
+            value is System.Collections.ICollection && value.GetType().IsGenericType ? Activator.CreateInstance(value.GetType(), value) : value;
 
         /// <summary>A new start is a new process for the game: its static state is as it was at first.</summary>
         public static Host Start(string save = null)
         {
-            foreach (var (field, value) in firstStatics) field.SetValue(null, value);
+            foreach (var (field, value) in firstStatics) field.SetValue(null, Copy(value));
             return new Host(save ?? NewSave());
         }
 
