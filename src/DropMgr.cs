@@ -67,8 +67,7 @@ namespace Game
                 return;
             }
 
-            // Items already in the player's box are skipped. CanGetItemIdList itself is not
-            // checked, so the same id can be added twice.
+            // Items already in the player's box or waiting in CanGetItemIdList are skipped.
             if (checkHasItem(itemid))
             {
                 return;
@@ -96,11 +95,15 @@ namespace Game
         }
 
         /// <summary>
-        /// Only the unplaced item list is searched; items already placed on a grid are not seen
-        /// here.
+        /// The items waiting to be got and the unplaced item list are searched; items already
+        /// placed on a grid are not seen here.
         /// </summary>
         private static bool checkHasItem(int itemid)
         {
+            if (GlobalData.Player.HomeData.CanGetItemIdList.Contains(itemid))
+            {
+                return true;
+            }
             foreach (HomeItemData data in GlobalData.Player.HomeData.ItemList)
             {
                 if (data.id == itemid)

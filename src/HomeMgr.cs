@@ -69,8 +69,8 @@ namespace Game
         }
 
         /// <summary>
-        /// Updates this song's record first, then uses the updated maxScore to choose between
-        /// first-catch and normal drops.
+        /// Updates this song's record; a song with no record before gives the first-catch drop,
+        /// else the normal drop.
         /// </summary>
         public void CheckFish(int fishid, int bgmid, int checkType, int score, int qtelevel, bool full)
         {
@@ -94,7 +94,7 @@ namespace Game
             }
 
             //掉落
-            if (handbookInfo.maxScore == 0)
+            if (!hashandbook)
             {
                 DropMgr.checkFishDrop(true, fishid);
             }

@@ -195,20 +195,20 @@ namespace Game
         static bool canAccept(int id)
         {
             QuestTemp temp = AppMain.Inst.ConfigMgr.QuestConfig.Get(id);
-            // appearType 0 always allows. 1 needs a ship with this same id, 2 needs this id in
-            // FishList, and any other value refuses.
+            // appearType 0 always allows. 1 needs the ship appearNeed, 2 needs the fish appearNeed
+            // in FishList, and any other value refuses.
             switch (temp.appearType)
             {
                 case 0:
                     return true;
                 case 1:
-                    if (GlobalData.Player.HasShip(id))
+                    if (GlobalData.Player.HasShip(temp.appearNeed))
                     {
                         return true;
                     }
                     break;
                 case 2:
-                    if (GlobalData.Player.FishList.Contains(id))
+                    if (GlobalData.Player.FishList.Contains(temp.appearNeed))
                     {
                         return true;
                     }
