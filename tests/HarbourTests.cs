@@ -8,7 +8,7 @@ using Xunit;
 namespace Tests
 {
     /// <summary>Issue 6: song selection, ship skins, the harbour's buttons, settings, calibration and credits.</summary>
-    public class HarbourTests : IDisposable
+    public class HarbourTests
     {
         static string harbourSave;
 
@@ -28,14 +28,6 @@ namespace Tests
         }
 
         static Host Harbour() => Harbour(out _);
-
-        // Play.Start puts back the same dictionaries, so a chosen speed or level would outlive the test.
-        public HarbourTests() => Dispose();
-        public void Dispose()
-        {
-            SelectPanel.MusicSpeedDic.Clear();
-            SelectPanel.MusicLevelDic.Clear();
-        }
 
         static GObject Find(string name) => UIHost.Find(name);
         static int Page(string name, string controller = "c1") => ((GComponent)Find(name)).GetController(controller).selectedIndex;

@@ -26,6 +26,7 @@ namespace UnityEngine
 
         public static void Step()
         {
+            DestroyDue();   // what the host's commands destroyed between frames is gone before the next frame, as in Unity
             Time.Advance(FrameTime);
             ForEachLive(b => { if (!b.started) { b.started = true; b.Call("Start"); } });
             fixedAccum += Time.deltaTime;
@@ -40,10 +41,15 @@ namespace UnityEngine
             ForEachLive(b => { if (b.started) b.Call("Update"); });
             foreach (var s in systems.ToArray()) s.tick();
             ForEachLive(b => { if (b.started) b.Call("LateUpdate"); });
+            DestroyDue();
+            MonoBehaviour.RunInvokes();
+        }
+
+        static void DestroyDue()
+        {
             var due = pendingDestroy.Where(p => p.at <= Time.time).ToList();
             pendingDestroy.RemoveAll(p => p.at <= Time.time);
             foreach (var p in due) Object.DestroyNow(p.obj);
-            MonoBehaviour.RunInvokes();
         }
 
         static void ForEachLive(Action<MonoBehaviour> act)
