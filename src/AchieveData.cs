@@ -50,8 +50,8 @@ namespace Game
 
         /// <summary>
         /// Counts one step when the type matches and the target is 0 (any) or equals param;
-        /// finished entries (Status 2) stop counting. It always returns false, so the caller never
-        /// sees a change from it.
+        /// finished entries (Status 2) stop counting. A counted step returns true, so the caller
+        /// saves it.
         /// </summary>
         public bool Check(int type, int param)
         { 
@@ -68,6 +68,7 @@ namespace Game
             {
                 count++;
                 checkComplete();
+                return true;
             }
             return false;
         }

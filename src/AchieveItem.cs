@@ -50,6 +50,8 @@ namespace Game
         private void clickReward()
         {
             achievedata.GetAward();
+            // Status 3 is saved at once; nothing else saves the achievements before closing.
+            AppMain.Inst.SaveMgr.SaveAchieve();
         }
 
         public void SetData(AchieveData data)

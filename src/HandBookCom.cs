@@ -141,6 +141,22 @@ namespace Game
         /// <param name="data"></param>
         public void SetData(HandBookData data)
         {
+            // The record's fish is the one whose songs hold its bgm id.
+            var fishes = AppMain.Inst.ConfigMgr.FishConfig;
+            var fish = fishes.Get(fishes.Keys().First(id => fishes.Get(id).fishingBgmId.Contains(data.bgmId)));
+            imgLoader.url = "Image/FishHead/" + fish.icon;
+            nameText.text = fish.name;
+            lenText.text = fish.length.ToString();
+            descText.text = fish.desc;
+            // The fish at its smallest and largest size; scale is in thousandths.
+            minLoader.url = imgLoader.url;
+            minLoader.SetScale(fish.scale[0] / 1000f, fish.scale[0] / 1000f);
+            maxLoader.url = imgLoader.url;
+            maxLoader.SetScale(fish.scale[1] / 1000f, fish.scale[1] / 1000f);
+            // The record keeps no date for the tags' time: a tag shows only whether its goal is met.
+            buyuTag.visible = data.maxScore > 0;
+            allTag.visible = data.isFullCombo;
+            yunyuTag.visible = false;
         }
 
         /// <summary>

@@ -54,9 +54,6 @@ namespace Game
 			handbookTrans = contentPane.GetTransition("t0");
 			exitBoxBtn = contentPane.GetChild("n23").asButton;
 			exitBoxBtn.onClick.Add(clickExitBox);
-			HomeGridData testD  =GlobalData.Player.HomeData.GetGridData (1, 0);
-			testD.AddItem (new HomeItemData().CreateByTemp(1), 1);
-			testD.AddItem (new HomeItemData ().CreateByTemp (3), 0);
 
 			preBtn = contentPane.GetChild ("preBtn").asCom;
 			nextBtn = contentPane.GetChild ("nextBtn").asCom;
