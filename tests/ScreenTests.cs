@@ -110,7 +110,7 @@ namespace Tests
             host.Do("click nextBtn");
             Assert.Equal("5,6", Box());
             host.Run("click nextBtn\nclick n23");
-            Assert.Null(Find("n18"));
+            Assert.Null(Find("itemList"));
             host.Run("click boxBtn\nclick preBtn");
             Assert.Equal("1,2,4", Box());
             host.Do("click itemList/1");

@@ -13,7 +13,11 @@ namespace FairyGUI
         public string name = "";
         public object data;
         public float x, y, width, height, alpha = 1f, rotation;
-        public bool visible = true, touchable = true, enabled = true, draggable;
+        public bool touchable = true, enabled = true, draggable;
+        bool shown = true;
+        internal GGroup group;
+        /// <summary>Hidden with its group, as a group's members are.</summary>
+        public bool visible { get => shown && (group == null || group.visible); set => shown = value; }
         public Vector2 scale = Vector2.one, pivot;
         public BlendMode blendMode;
         public ColorFilter filter;

@@ -108,6 +108,8 @@ namespace FairyGUI
                 else if (tag == "transition") com.transitions.Add(new Transition { name = (string)c.Attribute("name"), duration = Num(c, "duration", 0.5f) });
                 else com.AddChild(CreateChild(pkg, c, tag));
             }
+            foreach (var c in el.Elements().Where(c => c.Attribute("group") != null))
+                com.GetChild((string)c.Attribute("name")).group = com.GetChild((string)c.Attribute("group")) as GGroup;
             com.ConstructFromXML(new XML(el));
             return com;
         }
