@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using FairyGUI;
 using Game;
@@ -10,25 +9,6 @@ namespace Tests
     /// <summary>Issue 6: song selection, ship skins, the harbour's buttons, settings, calibration and credits.</summary>
     public class HarbourTests
     {
-        static string harbourSave;
-
-        /// <summary>A player past the intro, on the harbour with 1000 gold (the intro is played once and its save copied).</summary>
-        static Host Harbour(out string save)
-        {
-            if (harbourSave == null)
-            {
-                harbourSave = Play.NewSave();
-                Play.Start(harbourSave).Run("click bgLoader\nwait 3\nquit");
-            }
-            save = Play.NewSave();
-            foreach (var file in Directory.GetFiles(harbourSave)) File.Copy(file, Path.Combine(save, Path.GetFileName(file)));
-            var host = Play.Start(save);
-            host.Run("click bgLoader\nwait 3");
-            return host;
-        }
-
-        static Host Harbour() => Harbour(out _);
-
         static GObject Find(string name) => UIHost.Find(name);
         static int Page(string name, string controller = "c1") => ((GComponent)Find(name)).GetController(controller).selectedIndex;
         static string Word(int id) => AppMain.Inst.ConfigMgr.CNConfig.Get(id).word;
@@ -41,7 +21,7 @@ namespace Tests
         [Fact]
         public void SongSelectionBrowsesFishAndLevelsAndBuysTheShark()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             host.Run("click shipClickMask\nwait 12");
             Assert.Equal("Image/FishName/fish1", FishName()); // Tuna, its preview looping over 5..15 s
             Assert.Equal(BgName(52), Bg.clip.name);
@@ -67,7 +47,7 @@ namespace Tests
         [Fact]
         public void ShipShopBuysAndUsesShipsAndTheHarbourShowsTheCurrentOne()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             host.Run("click shipShopBtn\nwait 0.5");
             Assert.Equal(1, Page("ShipSkinPanel")); // ship 1, in use
             host.Run("click nextBtn");
@@ -89,7 +69,7 @@ namespace Tests
         [Fact]
         public void ShopAndHomeAreNotOpenAndTheMenuCountsToTheNewBalance()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             host.Run("click shopBtn");
             Assert.Equal(Word(38), Play.Text("text"));
             host.Run("wait 2\nclick homeBtn");
@@ -105,7 +85,8 @@ namespace Tests
         [Fact]
         public void SettingsSetTheVolumesAndSaveTheToggles()
         {
-            var host = Harbour(out var save);
+            var save = Play.NewSave();
+            var host = Play.Harbour(save);
             host.Run("click pauseBtn\nwait 0.5\nslide n14/bar 40\nslide n15/bar 75\nclick n24\nclick clickRangeCheckBox");
             Assert.Equal(0.4, AppMain.Inst.SoundMgr.BgVol, 3);
             Assert.Equal(0.75, AppMain.Inst.SoundMgr.EffectVol, 3);
@@ -128,7 +109,7 @@ namespace Tests
         [Fact]
         public void MainSettingsOpenTheirPanelsAndReplayTheTutorial()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             host.Run("click settingBtn\nwait 0.5\nclick n0/1");
             Assert.NotNull(Find("SettingPanel"));
             host.Run("click close\nwait 0.5\nclick n0/2\nwait 0.5");
@@ -172,7 +153,7 @@ namespace Tests
         [Fact]
         public void CreditsScrollUpByThemselvesFollowADragAndClose()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             host.Run("click settingBtn\nwait 0.5\nclick n0/3\nwait 0.2");
             Assert.Null(Find("move")); // shown after the 0.5 s transition
             host.Run("wait 1");
@@ -195,7 +176,7 @@ namespace Tests
         [InlineData("ship", 800)]
         public void BuyingNeedsTheWholePrice(string what, int money)
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             GlobalData.Player.Money = money;
             var price = what == "fish" ? 600 : 800;
             host.Run(what == "fish"
@@ -212,7 +193,7 @@ namespace Tests
         [Fact]
         public void LevelButtonsKeepTheirLocksAndTheSpeedWraps()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             host.Run("click shipClickMask\nwait 0.5");
             var pages = Enumerable.Range(0, 4).Select(_ => { host.Do("click n38"); return Page("SelectPanel", "c3"); });
             Assert.Equal(new[] { 1, 2, 3, 0 }, pages.ToArray());
@@ -230,7 +211,7 @@ namespace Tests
         [Fact]
         public void CalibrationStepsBy5MsEvery02SecondsWithinOneSecond()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             host.Run("click settingBtn\nwait 0.5\nclick n0/2\nwait 0.5\nclick nextBtn\nclick nextBtn\nclick preBtn");
             Assert.Equal("0.195", Play.Text("timeText"));
             host.Run("press preBtn\nwait 1");

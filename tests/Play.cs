@@ -37,6 +37,16 @@ namespace Tests
             return new Host(save ?? NewSave());
         }
 
+        /// <summary>A player past the intro, on the harbour: the intro is played once, then the game starts again.</summary>
+        public static Host Harbour(string save = null)
+        {
+            save ??= NewSave();
+            Start(save).Run("click bgLoader\nwait 3\nquit");
+            var host = Start(save);
+            host.Run("click bgLoader\nwait 3");
+            return host;
+        }
+
         public static void Run(this Host host, string script)
         {
             foreach (var line in script.Split('\n')) host.Do(line);

@@ -14,17 +14,6 @@ namespace Tests
     {
         static PlayerInfo P => GlobalData.Player;
 
-        /// <summary>A new player in the harbour: the first start saves on quit, the second opens the harbour.</summary>
-        static Host Harbour()
-        {
-            var save = Play.NewSave();
-            var host = Play.Start(save);
-            host.Run("click bgLoader\nwait 3\nquit");
-            host = Play.Start(save);
-            host.Run("click bgLoader\nwait 3");
-            return host;
-        }
-
         /// <summary>A Tuna easy round from the harbour to its success page: only the taps are hit (combo 7), the
         /// holds and two-hand notes are missed (the ship keeps 20 of 100), the jump is let go. atStart runs in the
         /// round's intro (music 0 is 227 frames after the click on goBtn).</summary>
@@ -60,7 +49,7 @@ namespace Tests
         [Fact]
         public void AQuestIsAcceptedProgressedByARoundAndClaimed()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             Assert.Equal(SpineBtn.Status_Accept, Mark(101));
             host.Do("click npc101");
             Assert.Equal((1, QuestStatus.Doing), (P.CurQuest.id, P.CurQuest.Status));
@@ -97,7 +86,7 @@ namespace Tests
         [Fact]
         public void TheLastQuestOpensTheThanksPageAndN11ClosesIt()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             Quest1(host);
             host.Run(BuyShip2 + "\nclick npc102\nclick n32\nclick okBtn");
             host.Run("click npc101\nclick n30");
@@ -115,7 +104,7 @@ namespace Tests
         [Fact]
         public void AShipQuestShowsTheShipAndIsAchievedWhenTheShipIsBought()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             Quest1(host);
             host.Do("click npc102");
             Assert.NotNull(UIHost.Find("shipRoot"));
@@ -134,7 +123,7 @@ namespace Tests
         [Fact]
         public void AFirstCatchDropIsGivenByItsNpcThenRoundsRollTheDropRow()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             Quest1(host);
             Assert.Equal(new[] { 1 }, P.HomeData.CanGetItemIdList);
             host.Do("click npc101");

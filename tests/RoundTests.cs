@@ -23,14 +23,7 @@ namespace Tests
         static bool Created(string view) => AppMain.Inst.ViewMgr.CheckViewCreated(view);
 
         /// <summary>A player who has seen the intro, back in the harbour after a new start.</summary>
-        void Harbour()
-        {
-            var save = Play.NewSave();
-            host = Play.Start(save);
-            host.Run("click bgLoader\nwait 3\nquit");
-            host = Play.Start(save);
-            host.Run("click bgLoader\nwait 3");
-        }
+        void Harbour() => host = Play.Harbour();
 
         /// <summary>Ship, SelectPanel (Tuna centred), go: returns at music time 0 of map 201.</summary>
         void GoFishing() => host.Run("click shipClickMask\nwait 1\nclick goBtn\nwait 3.78333");

@@ -31,7 +31,7 @@ namespace Tests
         public void ThePlayersProgressIsAsItWas()
         {
             var save = Play.NewSave();
-            var host = ScreenTests.Harbour(save);
+            var host = Play.Harbour(save);
             // Quest 1 taken, a Tuna caught, the quest claimed, Joe's shell got, quest 2 taken from Ann;
             // the Cat Cruiser bought and used, the Shark bought, the shell put on grid 3.
             host.Run("click npc101\nclick n30");
@@ -57,7 +57,7 @@ namespace Tests
         public void AchievementProgressAndTakenAwardsAreAsTheyWere()
         {
             var save = Play.NewSave();
-            var host = ScreenTests.Harbour(save);
+            var host = Play.Harbour(save);
             ScreenTests.Round(host);
             host.Run("click n14\nwait 1");
             host = Restart(host, save);
@@ -73,7 +73,7 @@ namespace Tests
         public void SettingsAreAsTheyWere()
         {
             var save = Play.NewSave();
-            var host = ScreenTests.Harbour(save);
+            var host = Play.Harbour(save);
             host.Run("click settingBtn\nwait 0.5\nclick n0/2\nwait 0.5\nclick preBtn\nclick preBtn\nclick returnBtn\nwait 0.5\nclick backBtn\nwait 0.5");
             host.Run("click pauseBtn\nwait 0.5\nclick n24\nclick clickRangeCheckBox\nclick close\nwait 0.5");
             Assert.Equal((0.21f, 2, 2), (GameConst.QteDealyTime, GameConst.IsHideHitPoint, GameConst.ClickRangeType));
@@ -87,7 +87,7 @@ namespace Tests
         public void AFolderWithNoSaveStartsANewPlayerAndASavedOneIsLoaded()
         {
             var save = Play.NewSave();
-            var host = ScreenTests.Harbour(save);
+            var host = Play.Harbour(save);
             GlobalData.Player.AddMoney(234);
             host.Do("quit");
             Play.Start().Run("click bgLoader\nwait 3");

@@ -12,24 +12,12 @@ namespace Tests
     /// <summary>Issue 8: the screens no button opens, opened as the code opens its panels.</summary>
     public class ScreenTests
     {
-        /// <summary>A player past the intro, on the harbour (the intro is played once, then the game starts again).</summary>
-        public static Host Harbour(string save = null)
-        {
-            save ??= Play.NewSave();
-            Play.Start(save).Run("click bgLoader\nwait 3\nquit");
-            var host = Play.Start(save);
-            host.Run("click bgLoader\nwait 3");
-            return host;
-        }
-
         /// <summary>
         /// From the harbour, the easy song of the fish SelectPanel centres (Tuna, map 201) or of the next one
         /// (Octopus, map 101): every note perfect but the first <paramref name="skip"/>, up to the results.
         /// </summary>
         public static void Round(Host host, int bgm = 201, int skip = 0)
         {
-            SelectPanel.MusicLevelDic.Clear();
-            SelectPanel.MusicSpeedDic.Clear();
             host.Run("click shipClickMask\nwait 1\n" + (bgm == 101 ? "click nextSongBtn\nwait 1\n" : "") + "click goBtn\nwait 3.78333");
             var ev = new System.Collections.Generic.List<(int f, int o, string cmd)>();
             const string L = "qteLeftClickGraph", R = "qteRightClickGraph";
@@ -70,7 +58,7 @@ namespace Tests
         [Fact]
         public void AchievementsListByCategoryCountRoundsAndPayTheirAward()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             Round(host);
             host.Run("click n14\nwait 1");
             View<AchievePanel>("AchievePanel").Show();
@@ -98,7 +86,7 @@ namespace Tests
         [Fact]
         public void HomeBoxPagesShowsTipsAndPlacesAndMovesItemsOnTheGrids()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             var home = GlobalData.Player.HomeData;
             foreach (var id in new[] { 1, 2, 4, 5, 6 }) home.ItemList.Add(new HomeItemData().CreateByTemp(id));
             View<HomePanel>("HomePanel").ShowById(1);
@@ -136,7 +124,7 @@ namespace Tests
         [Fact]
         public void HandbookShowsTheRecordsOneAtATime()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             Round(host);
             host.Run("click n14\nwait 1");
             Round(host, 101, skip: 1);
@@ -162,7 +150,7 @@ namespace Tests
         [Fact]
         public void CreateRoleTakesSixCharactersAndSetsTheName()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             View<CreatePanel>("CreateRole").Show();
             host.Run("wait 1\ntype roleName Marinella");
             Assert.Equal((AppMain.Inst.ConfigMgr.CNConfig.Get(999).word, "Marine"), (Play.Text("descText"), Play.Text("roleName")));
@@ -180,7 +168,7 @@ namespace Tests
         [Fact]
         public void RestartDialogStartsTheSameFishAgain()
         {
-            var host = Harbour();
+            var host = Play.Harbour();
             // Paused, as the dialog expects (it closes the pause panel and sets the time scale back).
             host.Run("click shipClickMask\nwait 1\nclick nextSongBtn\nwait 1\nclick goBtn\nwait 6\nclick pauseBtn\nwait 0.5");
             Assert.Equal((true, 0f), (BuyuManager.Inst.Gameing, Time.timeScale));
