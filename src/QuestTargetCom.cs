@@ -15,6 +15,7 @@ namespace Game
 			base.ConstructFromXML(xml);
 			descText = GetChild("descText").asTextField;
 			onClick.Add(onClickThis);
+			GEventCenter<string>.Inst.AddEventListener("QuestStatusChange", onChangeStatus);
 		}
 
 		public void Refresh()
@@ -53,6 +54,7 @@ namespace Game
 		public override void Dispose()
 		{
 			base.Dispose();
+			GEventCenter<string>.Inst.RemoveEventListener("QuestStatusChange", onChangeStatus);
 		}
 
 		void onClickThis()

@@ -68,6 +68,7 @@ namespace Tests
                 host.Do("click n30");
             });
             Assert.Equal(QuestStatus.Achieve, P.CurQuest.Status);
+            Assert.EndsWith("(1/1)[color=#00ff00]", UIHost.Find("n37/descText").text);
             Assert.Equal(Word(47).Replace("$", "Tuna"), Play.Text("text"));
             host.Run("click okBtn\nclick n14\nwait 3");
             Assert.Equal(SpineBtn.Status_Claim, Mark(101));
