@@ -60,7 +60,15 @@ namespace Game
 
         private Vector3 getPos(float p)
         {
-            return (1 - p) * (1 - p) * startVec + 2 * p * (1 - p) * centerVec + p * p * endVec;
+            return Point(startVec, centerVec, endVec, p);
+        }
+
+        /// <summary>
+        /// The point at p (0 to 1) of the quadratic Bezier curve from start through center to end.
+        /// </summary>
+        public static Vector3 Point(Vector3 start, Vector3 center, Vector3 end, float p)
+        {
+            return (1 - p) * (1 - p) * start + 2 * p * (1 - p) * center + p * p * end;
         }
     }
 }

@@ -112,7 +112,7 @@ namespace Game
 
         private Vector3 getPos(float p)
         {
-            return (1 - p) * (1 - p) * startVec + 2 * p * (1 - p) * centerVec + p * p * endVec;
+            return BezierCurve.Point(startVec, centerVec, endVec, p);
         }
 
         /// <summary>
