@@ -35,7 +35,7 @@ namespace Tests
             // Quest 1 taken, a Tuna caught, the quest claimed, Joe's shell got, quest 2 taken from Ann;
             // the Cat Cruiser bought and used, the Shark bought, the shell put on grid 3.
             host.Run("click npc101\nclick n30");
-            ScreenTests.Round(host);
+            Play.Round(host);
             host.Run("click okBtn\nclick n14\nwait 3\nclick npc101\nclick n32\nclick okBtn\nclick npc101\nwait 1\nclick npc102\nclick n30");
             host.Run("click shipShopBtn\nwait 1\nclick nextBtn\nwait 0.5\nclick n32\nclick okBtn\nwait 1\nclick okBtn\nclick n3\nclick n17\nwait 1");
             host.Run("click shipClickMask\nwait 1\nclick nextSongBtn\nclick nextSongBtn\nclick n0/2/buy\nclick okBtn\nclick closeBtn\nwait 1");
@@ -58,7 +58,7 @@ namespace Tests
         {
             var save = Play.NewSave();
             var host = Play.Harbour(save);
-            ScreenTests.Round(host);
+            Play.Round(host);
             host.Run("click n14\nwait 1");
             host = Restart(host, save);
             Assert.Equal("1:1:2,2:1:0,3:1:2,4:1:2,5:0:0", Achievements());

@@ -1,9 +1,7 @@
 using System;
-using System.IO;
 using System.Linq;
 using FairyGUI;
 using Game;
-using Newtonsoft.Json.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -12,44 +10,6 @@ namespace Tests
     /// <summary>Issue 8: the screens no button opens, opened as the code opens its panels.</summary>
     public class ScreenTests
     {
-        /// <summary>
-        /// From the harbour, the easy song of the fish SelectPanel centres (Tuna, map 201) or of the next one
-        /// (Octopus, map 101): every note perfect but the first <paramref name="skip"/>, up to the results.
-        /// </summary>
-        public static void Round(Host host, int bgm = 201, int skip = 0)
-        {
-            host.Run("click shipClickMask\nwait 1\n" + (bgm == 101 ? "click nextSongBtn\nwait 1\n" : "") + "click goBtn\nwait 3.78333");
-            var ev = new System.Collections.Generic.List<(int f, int o, string cmd)>();
-            const string L = "qteLeftClickGraph", R = "qteRightClickGraph";
-            var map = JArray.Parse(File.ReadAllText(Path.Combine(Engine.ResourcesRoot, "Config/beatmap/beatMap_" + bgm + ".json")));
-            foreach (var x in map.Skip(skip))
-            {
-                int t = (int)x["time"], F = (int)Math.Round(t / 1000.0 * 60), H = (int)Math.Round((t + (int)x["holdTime"]) / 1000.0 * 60) + 3;
-                void Tap(int at, string lane, int up = 3) { ev.Add((at, 0, "press " + lane)); ev.Add((at + up, 1, "release " + lane)); }
-                switch ((int)x["elementID"])
-                {
-                    case 1: Tap(F, L); break;
-                    case 2: Tap(F, R); break;
-                    case 3: Tap(F, L, H - F); break;
-                    case 4: Tap(F, R, H - F); break;
-                    case 5: Tap(F - 1, L, 4); Tap(F, R, 4); break;
-                    case 999: // both maps' jump lasts 4 s: catch it in its middle, then punch
-                        int c = (int)Math.Round((t / 1000.0 + 2) * 60) + 1;
-                        Tap(c, L);
-                        for (int k = 1; k < 6; k++) Tap(c + 18 * k, R);
-                        break;
-                }
-            }
-            int cur = 0;
-            foreach (var (f, _, cmd) in ev.OrderBy(e => e.f).ThenBy(e => e.o))
-            {
-                for (; cur < f; cur++) Engine.Step();
-                host.Do(cmd);
-                cur++;
-            }
-            host.Wait(6);
-        }
-
         static T View<T>(string name) where T : BasePanel, new() => AppMain.Inst.ViewMgr.GetView<T>(name);
         static GObject Find(string name) => UIHost.Find(name);
         static GObject[] Kids(string name) { var c = (GComponent)Find(name); return Enumerable.Range(0, c.numChildren).Select(c.GetChildAt).ToArray(); }
@@ -59,7 +19,7 @@ namespace Tests
         public void AchievementsListByCategoryCountRoundsAndPayTheirAward()
         {
             var host = Play.Harbour();
-            Round(host);
+            Play.Round(host);
             host.Run("click n14\nwait 1");
             View<AchievePanel>("AchievePanel").Show();
             host.Wait(1);
@@ -125,9 +85,9 @@ namespace Tests
         public void HandbookShowsTheRecordsOneAtATime()
         {
             var host = Play.Harbour();
-            Round(host);
+            Play.Round(host);
             host.Run("click n14\nwait 1");
-            Round(host, 101, skip: 1);
+            Play.Round(host, 101, skip: 1);
             host.Run("click n14\nwait 1");
             View<HomePanel>("HomePanel").ShowById(1);
             host.Run("wait 1\nclick handbookBtn");
