@@ -44,6 +44,9 @@ namespace Game
             buildSoundDic();
             shipmodel = this.gameObject.GetComponentInChildren<ShipModel>();
             rolemodel = this.gameObject.GetComponentInChildren<RoleModel>();
+            // The ship and the role flash when hit; the prefab carried the effect on both.
+            shipmodel.gameObject.AddComponent<HurtFlashEffect>();
+            rolemodel.gameObject.AddComponent<HurtFlashEffect>();
             flashEffects = this.gameObject.GetComponentsInChildren<HurtFlashEffect>();
             // This takes the first SpriteRenderer among the children as the exclamation marker, so
             // the hierarchy order matters.

@@ -93,6 +93,7 @@ namespace Tests
             Assert.Equal((1, 1, 2), (S.perfectCount, S.goodCount, S.comboCount));
             To(5.3f);                                    // the tap note at 5.0 passed: a miss
             Assert.Equal((1, 0, 80), (S.missCount, S.comboCount, B.Shipdata.CurHp));
+            Assert.Equal(0.5f, B.shiproleModel.GetShipAnim().skeleton.A);   // the hit ship flashes
             var bar = (GComponent)UIHost.Find("hpbar");
             Assert.Equal(368 * 0.8f, bar.GetChild("curBar").width, 2);
             To(6 - Frame); host.Do("key K");             // the down lane by key
