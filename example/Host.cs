@@ -1,5 +1,5 @@
 // The host's part: makes the AppMain object as the engine's scene did, steps frames and carries out
-// the typed commands of DESIGN.md (wait, click, press, release, key, type, slide, drag, look, quit).
+// the typed commands of the README (wait, click, press, release, key, type, slide, drag, look, quit).
 using System;
 using System.Globalization;
 using System.IO;

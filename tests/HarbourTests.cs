@@ -22,7 +22,9 @@ namespace Tests
         public void SongSelectionBrowsesFishAndLevelsAndBuysTheShark()
         {
             var host = Play.Harbour();
-            host.Run("click shipClickMask\nwait 12");
+            host.Run("click shipClickMask\nwait 1");
+            Assert.Equal("Image/FishName/fish3", FishName()); // the first fish, Octopus
+            host.Run("click nextSongBtn\nwait 11");
             Assert.Equal("Image/FishName/fish1", FishName()); // Tuna, its preview looping over 5..15 s
             Assert.Equal(BgName(52), Bg.clip.name);
             Assert.InRange(Bg.time, 5f, 15f);
@@ -31,9 +33,10 @@ namespace Tests
             host.Run("click level2");
             Assert.Equal(Word(45), Play.Text("text"));
             Assert.Equal(1, Page("SelectPanel"));
-            // The stand-in's ScrollToView: next moves by two, previous stays.
-            host.Run("wait 2\nclick nextSongBtn\nclick nextSongBtn\nclick preSongBtn");
-            Assert.Equal("Image/FishName/fish2", FishName());
+            // > and < each move by one fish, wrapping at the ends: Shark, Tuna, Octopus, Shark.
+            host.Run("wait 2");
+            var seen = new[] { "next", "pre", "pre", "pre" }.Select(b => { host.Run("click " + b + "SongBtn"); return FishName(); });
+            Assert.Equal(new[] { "fish2", "fish1", "fish3", "fish2" }.Select(f => "Image/FishName/" + f), seen.ToArray());
             Assert.Equal((1, "600"), (Page("SelectPanel", "c2"), Find("n0/2/priceText").text));
             host.Run("click goBtn\nclick okBtn");
             Assert.Contains(3, GlobalData.Player.FishList);

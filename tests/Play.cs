@@ -50,12 +50,12 @@ namespace Tests
         }
 
         /// <summary>
-        /// From the harbour, the easy song of the fish SelectPanel centres (Tuna, map 201) or of the next one
-        /// (Octopus, map 101): every note perfect but the first <paramref name="skip"/>, up to the results.
+        /// From the harbour, the easy song of the fish after the one SelectPanel opens on (Tuna, map 201) or of
+        /// that one (Octopus, map 101): every note perfect but the first <paramref name="skip"/>, up to the results.
         /// </summary>
         public static void Round(Host host, int bgm = 201, int skip = 0)
         {
-            host.Run("click shipClickMask\nwait 1\n" + (bgm == 101 ? "click nextSongBtn\nwait 1\n" : "") + "click goBtn\nwait 3.78333");
+            host.Run("click shipClickMask\nwait 1\n" + (bgm == 201 ? "click nextSongBtn\nwait 1\n" : "") + "click goBtn\nwait 3.78333");
             var ev = new System.Collections.Generic.List<(int f, int o, string cmd)>();
             const string L = "qteLeftClickGraph", R = "qteRightClickGraph";
             var map = JArray.Parse(File.ReadAllText(Path.Combine(Engine.ResourcesRoot, "Config/beatmap/beatMap_" + bgm + ".json")));

@@ -19,7 +19,7 @@ namespace Tests
         /// round's intro (music 0 is 227 frames after the click on goBtn).</summary>
         static void Round(Host host, Action atStart = null)
         {
-            host.Run("click shipClickMask\nwait 1\nclick goBtn");
+            host.Run("click shipClickMask\nwait 1\nclick nextSongBtn\nclick goBtn");
             int music0 = Time.frameCount + 227;
             atStart?.Invoke();
             foreach (var x in JArray.Parse(File.ReadAllText(Path.Combine(Engine.ResourcesRoot, "Config/beatmap/beatMap_201.json"))))

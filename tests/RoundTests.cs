@@ -25,8 +25,8 @@ namespace Tests
         /// <summary>A player who has seen the intro, back in the harbour after a new start.</summary>
         void Harbour() => host = Play.Harbour();
 
-        /// <summary>Ship, SelectPanel (Tuna centred), go: returns at music time 0 of map 201.</summary>
-        void GoFishing() => host.Run("click shipClickMask\nwait 1\nclick goBtn\nwait 3.78333");
+        /// <summary>Ship, SelectPanel, the next fish (Tuna), go: returns at music time 0 of map 201.</summary>
+        void GoFishing() => host.Run("click shipClickMask\nwait 1\nclick nextSongBtn\nclick goBtn\nwait 3.78333");
 
         /// <summary>A new player taps the title and takes the intro's tutorial button: returns at music 0.</summary>
         void Tutorial()

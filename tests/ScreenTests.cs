@@ -130,7 +130,7 @@ namespace Tests
         {
             var host = Play.Harbour();
             // Paused, as the dialog expects (it closes the pause panel and sets the time scale back).
-            host.Run("click shipClickMask\nwait 1\nclick nextSongBtn\nwait 1\nclick goBtn\nwait 6\nclick pauseBtn\nwait 0.5");
+            host.Run("click shipClickMask\nwait 1\nclick goBtn\nwait 6\nclick pauseBtn\nwait 0.5");
             Assert.Equal((true, 0f), (BuyuManager.Inst.Gameing, Time.timeScale));
             View<ReStartPanel>("ReStartPanel").Show();
             host.Run("wait 0.5\nclick returnBtn");

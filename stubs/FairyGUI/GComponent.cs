@@ -105,16 +105,18 @@ namespace FairyGUI
     }
 
     /// <summary>
-    /// Makes numItems items of its default item and calls itemRenderer(index, item). A virtual looping list
-    /// makes as many children as fit its width and keeps them in view order: child i shows item
-    /// (first in view + i) modulo numItems.
+    /// Makes numItems items of its default item and calls itemRenderer(index, item). Items lie side by side,
+    /// each the item's width plus columnGap apart. ScrollToView(i) makes item i lead the view (wrapping in a
+    /// looping list); as in FairyGUI's IsChildInView, an item whose edge meets the view's edge is in view.
+    /// A virtual looping list's children are the items in view, in order.
     /// </summary>
     public class GList : GComponent
     {
         internal UIPackage pkg;
         internal string defaultItem;
+        internal float columnGap;
         readonly List<GObject> pool = new List<GObject>();
-        int _numItems, firstIndex;
+        int _numItems, lead, first;
         bool loop;
 
         public ListItemRenderer itemRenderer;
@@ -130,11 +132,8 @@ namespace FairyGUI
             set
             {
                 _numItems = value;
-                Fill(value);
-                // A virtual looping list holds as many children as fit its width, whatever the item count.
-                if (loop && value > 0 && width > 0 && GetChildAt(0).width > 0) Fill((int)Math.Ceiling(width / GetChildAt(0).width));
-                if (firstIndex >= value) firstIndex = 0;
-                Render();
+                if (lead >= value) lead = 0;
+                Layout();
             }
         }
 
@@ -150,20 +149,32 @@ namespace FairyGUI
             }
         }
 
-        void Render()
+        int Wrap(int index) => (index % _numItems + _numItems) % _numItems;
+
+        void Layout()
         {
-            if (itemRenderer == null) return;
-            for (int i = 0; i < numChildren; i++) itemRenderer(loop ? (firstIndex + i) % _numItems : i, GetChildAt(i));
+            Fill(Math.Min(_numItems, 1));
+            float itemWidth = _numItems > 0 ? GetChildAt(0).width : 0, step = itemWidth + columnGap;
+            scrollPane.posX = lead * step;
+            first = step > 0 ? (int)Math.Ceiling((scrollPane.posX - itemWidth) / step) : lead;
+            int last = step > 0 ? (int)Math.Floor((scrollPane.posX + width) / step) : lead;
+            int from = loop ? first : 0;
+            Fill(loop && _numItems > 0 ? last - first + 1 : _numItems);
+            for (int i = 0; i < numChildren; i++)
+            {
+                GetChildAt(i).x = (from + i) * step;
+                itemRenderer?.Invoke(loop ? Wrap(from + i) : i, GetChildAt(i));
+            }
         }
 
-        public int GetFirstChildInView() => firstIndex;
+        public int GetFirstChildInView() => _numItems == 0 ? -1 : loop ? Wrap(first) : Math.Max(first, 0);
 
-        /// <summary>Sets the first child in view (wrapped in a looping list), then fires onScroll and onScrollEnd.</summary>
+        /// <summary>Makes item index lead the view, then fires onScroll and onScrollEnd.</summary>
         public void ScrollToView(int index, bool ani = false)
         {
             if (_numItems == 0) return;
-            firstIndex = loop ? ((index % _numItems) + _numItems) % _numItems : Math.Clamp(index, 0, _numItems - 1);
-            if (loop) Render();
+            lead = loop ? Wrap(index) : Math.Clamp(index, 0, _numItems - 1);
+            Layout();
             var context = new EventContext { sender = scrollPane };
             scrollPane.onScroll.Call(context);
             scrollPane.onScrollEnd.Call(context);

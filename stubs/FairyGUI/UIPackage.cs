@@ -129,7 +129,7 @@ namespace FairyGUI
                 case "slider": obj = new GSlider(); break;
                 case "list":
                     var itemPkg = c.Attribute("pkg") == null ? pkg : GetByName((string)c.Attribute("pkg"));
-                    obj = new GList { pkg = itemPkg, defaultItem = (string)c.Attribute("defaultItem") };
+                    obj = new GList { pkg = itemPkg, defaultItem = (string)c.Attribute("defaultItem"), columnGap = Num(c, "columnGap", 0) };
                     break;
                 case "component":
                     var src = (string)c.Attribute("src");
