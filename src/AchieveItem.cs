@@ -64,10 +64,11 @@ namespace Game
             // This is reset on every bind, so a row that was disabled for status 3 is enabled
             // again when it shows a different achievement.
             enabled = true;
-            // Status 1 selects page 0. Statuses 2 and 3 both select page 1, and 3 also disables
-            // the row. Any other value leaves the controller on the page it last had.
+            // Statuses 0 and 1 select page 0. Statuses 2 and 3 both select page 1, and 3 also
+            // disables the row. Any other value leaves the controller on the page it last had.
             switch ((int)achievedata.Status)
             {
+                case 0:
                 case 1:
                     statusCon.selectedIndex = 0;
                     break;

@@ -2,6 +2,7 @@ using FairyGUI;
 using Game;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Spine.Unity;
 using DG.Tweening;
 
@@ -150,7 +151,7 @@ namespace Game
         /// </summary>
         void setSpeed( int speed )
         {
-            float bmp = float.Parse(bgmTemp.musicBPM);
+            float bmp = float.Parse(bgmTemp.musicBPM, CultureInfo.InvariantCulture);
             gameSpeed = speed / bmp;
         }
 
@@ -250,7 +251,7 @@ namespace Game
         public void CreateQteDataArray()
         {
             // 节拍时间 0.15625
-            float bpm = float.Parse(bgmTemp.musicBPM);
+            float bpm = float.Parse(bgmTemp.musicBPM, CultureInfo.InvariantCulture);
             // Half a beat in seconds: at 192 BPM, 60/(192*2) = 0.15625.
             timediff = 60 / (bpm * 2);
 
@@ -354,8 +355,8 @@ namespace Game
         public void QteRoundOver()
         {
             // Does nothing if the fish is already dead, which also blocks a second success from
-            // the end-show and timer paths.
-            if (!BigFishData.isLife)
+            // the end-show and timer paths, or if the ship has sunk and the round is lost.
+            if (!BigFishData.isLife || !Shipdata.IsLife)
             {
                 return;
             }

@@ -68,6 +68,7 @@ namespace Game
 
         private float touchTime;
         private bool touchIng;
+        private bool touchStepped;
         private int touchOffset;
 
         /// <summary>
@@ -246,9 +247,10 @@ namespace Game
 
         private void onTouchEndPreBtn()
         {
-            // A release before changeTime counts as a single tap of one step. Held presses are
-            // stepped in OnUpdate instead. Pre adds to the index and Next subtracts from it.
-            if (Time.time - touchTime < changeTime)
+            // A release before changeTime, with no held step yet, counts as a single tap of one
+            // step. Held presses are stepped in OnUpdate instead. Pre adds to the index and Next
+            // subtracts from it.
+            if (!touchStepped && Time.time - touchTime < changeTime)
             {
                 GuideIndex++;
             }
@@ -257,7 +259,7 @@ namespace Game
 
         private void onTouchEndNextBtn()
         {
-            if (Time.time - touchTime < changeTime)
+            if (!touchStepped && Time.time - touchTime < changeTime)
             {
                 GuideIndex--;
             }
@@ -282,6 +284,7 @@ namespace Game
         {
             touchTime = Time.time;
             touchIng = true;
+            touchStepped = false;
             touchOffset = offset;
         }
 
@@ -297,6 +300,7 @@ namespace Game
             {
                 GuideIndex += touchOffset;
                 touchTime = Time.time;
+                touchStepped = true;
             }
         }
 
@@ -306,7 +310,7 @@ namespace Game
         private void changeGuideIndex()
         {
             timeText.text = (difftime * GuideIndex / 1000f).ToString();
-            // oneDis is in px per ms, so each 5 ms step moves the scale about 3.33 px. Index 0
+            // oneDis is in px per ms, so each 5 ms step moves the scale 4 px. Index 0
             // puts it at x = 960.
             guideItem.x = 960f - guideIndex * oneDis * difftime;
         }
@@ -316,9 +320,9 @@ namespace Game
         /// </summary>
         private void getChangeDistance()
         {
-            // 1600 px over a 2400 ms clip gives about 0.667 px per ms. This must match the 2.4 s
-            // tween in start().
-            oneDis = 1600f / musicLenth;
+            // 1920 px over a 2400 ms clip gives 0.8 px per ms. This must match the 2.4 s tween
+            // in start().
+            oneDis = 1920f / musicLenth;
         }
 
         private void start()

@@ -92,8 +92,9 @@ namespace Game
             ShuihuaModel shuihua = AppMain.Inst.ModelMgr.CreateShuihuaBigEffect().GetComponent<ShuihuaModel>();
             Bone bone = this.Anim.Skeleton.FindBone("effect");
             // The splash is placed at the "effect" bone, converted from skeleton space to world
-            // space, with z = -85.
-            shuihua.transform.position = this.Anim.transform.TransformPoint(new Vector3(bone.worldX,bone.worldY,-85));
+            // space, with world z = -85.
+            Vector3 bonePos = this.Anim.transform.TransformPoint(new Vector3(bone.worldX,bone.worldY,0));
+            shuihua.transform.position = new Vector3(bonePos.x,bonePos.y,-85);
         }
 
 
@@ -169,11 +170,10 @@ namespace Game
             this.transform.position = c.startVec;
             this.Anim.skeleton.flipX = c.flip;
 
-            // Widens the tap window around 0.5 by gameSpeed. These fields are overwritten each
-            // time, so repeated jumps keep widening it. Example: speed 2 turns 0.48 to 0.52 into
-            // 0.46 to 0.54.
-            this.comboMinT = this.comboCheckT - (this.comboCheckT-this.comboMinT)*BuyuManager.Inst.gameSpeed;
-            this.comboMaxT = this.comboCheckT + (this.comboMaxT-this.comboCheckT)*BuyuManager.Inst.gameSpeed;
+            // Widens the 0.48 to 0.52 tap window around 0.5 by gameSpeed, the same on every jump.
+            // Example: speed 2 gives 0.46 to 0.54.
+            this.comboMinT = this.comboCheckT - 0.02f*BuyuManager.Inst.gameSpeed;
+            this.comboMaxT = this.comboCheckT + 0.02f*BuyuManager.Inst.gameSpeed;
 
             Debug.Log("JumpHoldtime  "+(c.time/BuyuManager.Inst.gameSpeed));
             this.timebc.SetFishParams(c.startVec,c.centerVec,c.endVec,c.time/BuyuManager.Inst.gameSpeed,cb,c.flip,false);

@@ -19,8 +19,13 @@ namespace Game
             if(ca == null)
             {
                 // Looks up the camera by name lazily, as it may not exist when this component
-                // starts.
-                ca = GameObject.Find("Stage Camera").GetComponent<Camera>();
+                // starts; until it does, taps are not tested.
+                GameObject stageCamera = GameObject.Find("Stage Camera");
+                if (stageCamera == null)
+                {
+                    return;
+                }
+                ca = stageCamera.GetComponent<Camera>();
             }
             if (Input.GetMouseButtonDown(0))
             {

@@ -64,7 +64,7 @@ namespace Game
                 idleT.Stop();
             }
             // The clicking animation keeps playing until EndPlayClicking stops it.
-            clickingT.Play();
+            clickingT.Play(Int32.MaxValue, 0, null);
         }
 
         /// <summary>

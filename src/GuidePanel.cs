@@ -1,5 +1,6 @@
 using FairyGUI;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Game
@@ -134,10 +135,10 @@ namespace Game
             // passed, then removes it. Entries due together therefore fire on consecutive frames.
             for (var i = 0; i < guideList.Count; i++)
             {
-                // The configured time is a string in seconds, counted from Start(). For example
-                // "2.5" fires once 2.5 s have passed. A value float.Parse cannot read throws here
-                // on every frame.
-                time = float.Parse(guideList[i].time);
+                // The configured time is a string in seconds with a decimal point, counted from
+                // Start(). For example "2.5" fires once 2.5 s have passed. A value float.Parse
+                // cannot read throws here on every frame.
+                time = float.Parse(guideList[i].time, CultureInfo.InvariantCulture);
                 if (Time.time - startTime >= time)
                 {
                     doGuide(guideList[i]);

@@ -173,10 +173,10 @@ namespace Game
             //判断要放入的pos
             var data = (HomeMoveData)con.data;
             // Cells are 118 px, numbered 0 1 on the top row and 2 3 on the bottom. A point at
-            // (130, 20) is cell 1. This uses the grid's x and y, while dropItem uses
-            // GlobalToLocal.
-            var posX = (int)(con.inputEvent.x - this.x);
-            var posY = (int)(con.inputEvent.y - this.y);
+            // (130, 20) in the grid is cell 1. Like dropItem, this uses GlobalToLocal.
+            var local = GlobalToLocal(new Vector2(con.inputEvent.x, con.inputEvent.y));
+            var posX = (int)local.x;
+            var posY = (int)local.y;
             int pos = 0;
             if (posX < 118)
             {

@@ -245,7 +245,7 @@ namespace Game
 
 		/// <summary>
 		/// Out-of-range pages are ignored and curPage is kept, so prev on page 0 and next on the
-		/// last page do nothing.
+		/// last page do nothing; a refresh of a page past the last shows the last page.
 		/// </summary>
 		void showCurPage(int page)
 		{
@@ -266,7 +266,10 @@ namespace Game
 				return;
 			}
 			if (page >= pagecount) {
-				return;
+				if (page != curPage) {
+					return;
+				}
+				page = pagecount - 1;
 			}
 			curPage = page;
 			// The +2 checks whether the page's third slot exists. Page 2 with 7 items: 8 is not

@@ -62,10 +62,12 @@ namespace Game
 			// A new ship model is created every time the scene is shown.
 			createShip ();
 			SpineBtn jeizi = spineBtnMgr.GetBtnById (101);
-			if (jeizi != null)
+			// Only on the first show, while the button still lies above n2: swapping again would
+			// undo the order.
+			if (jeizi != null && contentPane.GetChildIndex(jeizi) > contentPane.GetChildIndex(contentPane.GetChild("n2")))
 			{
 				// If the button with id 101 exists, its draw order is swapped with n2, and n12
-				// then swapped with n2, to layer it between those images.
+				// then swapped with n2.
 				contentPane.SwapChildren (jeizi, contentPane.GetChild("n2").asImage);
 				contentPane.SwapChildren (contentPane.GetChild("n12").asImage, contentPane.GetChild("n2").asImage);
 			}

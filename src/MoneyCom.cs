@@ -37,6 +37,12 @@ namespace Game
             GEventCenter<string>.Inst.AddEventListener("UpdateMoney", onUpdateMoney);
 		}
 
+		public override void Dispose()
+		{
+			base.Dispose();
+			GEventCenter<string>.Inst.RemoveEventListener("UpdateMoney", onUpdateMoney);
+		}
+
 		void clickAddBtn()
 		{
 		}

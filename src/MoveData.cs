@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 using DG.Tweening;
 using Coffee.UIEffects;
 using Spine.Unity;
@@ -68,13 +69,13 @@ namespace Game
             m.Sv = new Vector3(temp.startPos[0],temp.startPos[1],temp.startPos[2]);
             m.Ev = new Vector3(temp.endPos[0],temp.endPos[1],temp.endPos[2]);
             m.Cv = new Vector3(temp.centerPos[0],temp.centerPos[1],temp.centerPos[2]);
-            // float.Parse uses the current culture and throws on empty or malformed config
-            // strings.
-            m.MaxT = float.Parse(temp.goodEnd);
-            m.MinT = float.Parse(temp.goodStart);
-            m.CheckT = float.Parse(temp.hitTime);
-            m.CheckRate = float.Parse(temp.perfectRate);
-            m.WarningT = float.Parse(temp.warningTime);
+            // Config strings use a decimal point whatever the device's culture; float.Parse throws
+            // on empty or malformed ones.
+            m.MaxT = float.Parse(temp.goodEnd, CultureInfo.InvariantCulture);
+            m.MinT = float.Parse(temp.goodStart, CultureInfo.InvariantCulture);
+            m.CheckT = float.Parse(temp.hitTime, CultureInfo.InvariantCulture);
+            m.CheckRate = float.Parse(temp.perfectRate, CultureInfo.InvariantCulture);
+            m.WarningT = float.Parse(temp.warningTime, CultureInfo.InvariantCulture);
             formatTime(m,BuyuManager.Inst.gameSpeed);
             return m;
         }

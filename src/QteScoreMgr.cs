@@ -144,11 +144,11 @@ namespace Game
 
         public int GetLevel()
         {
-            // Thresholds are fractions of the note count: with 100 notes, 10 misses, 20 goods, 5
-            // goods.
-            int miss = (int)(allCount * 0.1f);
-            int good = (int)(allCount * 0.2f);
-            int five = (int)(allCount * 0.05f);
+            // Thresholds are fractions of the note count, rounded up: with 100 notes, 10 misses,
+            // 20 goods, 5 goods; with 8 notes, 1, 2 and 1.
+            int miss = Mathf.CeilToInt(allCount * 0.1f);
+            int good = Mathf.CeilToInt(allCount * 0.2f);
+            int five = Mathf.CeilToInt(allCount * 0.05f);
 
             Debug.Log("评分统计");
             Debug.Log("All  " + allCount);

@@ -1,6 +1,7 @@
 using UnityEngine;
 using FairyGUI;
 using System;
+using System.Globalization;
 
 namespace Game
 {
@@ -128,7 +129,7 @@ namespace Game
 			// gives time scale 1.25. Other cards are dimmed.
 			if (iscur) {
 				shakeT.Play(int.MaxValue, 0f, null);
-				float bpm = float.Parse(bgmTemp.musicBPM);
+				float bpm = float.Parse(bgmTemp.musicBPM, CultureInfo.InvariantCulture);
 				shakeT.timeScale = bpm / 120f;
 				cf.Reset();
 				cf.AdjustBrightness(0f);

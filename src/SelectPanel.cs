@@ -1,5 +1,6 @@
 using FairyGUI;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace Game
@@ -176,7 +177,7 @@ namespace Game
                     FishingBgmTemp fbt = AppMain.Inst.ConfigMgr.FishingBgmConfig.Get(AppMain.Inst.ConfigMgr.FishConfig.Get(id).fishingBgmId[0]);
                     // musicBPM is a string and may hold decimals; parse to float, then cut to
                     // whole beats. Text that is not a number throws.
-                    int bpm = (int)float.Parse(fbt.musicBPM);
+                    int bpm = (int)float.Parse(fbt.musicBPM, CultureInfo.InvariantCulture);
                     int min = 100;
                     int minIndex = 1;
                     for (var x = 1; x < speedList.Length; x++)
@@ -252,8 +253,8 @@ namespace Game
             setLevelStatus();
             ClickLevelBtn(MusicLevelDic[curFishTemp.id]);
             FishTemp ft = AppMain.Inst.ConfigMgr.FishConfig.Get(fishIdList[index]);
-            // Uses levelIndex as ChangeLevel just set it. On a locked fish ChangeLevel returns
-            // early, so the previous fish's level is used.
+            // Uses levelIndex as ChangeLevel just set it; on a locked fish it is the fish's stored
+            // level.
             FishingBgmTemp fbt = AppMain.Inst.ConfigMgr.FishingBgmConfig.Get(ft.fishingBgmId[levelIndex]);
             // Skips the restart when the same track is already playing, so the preview does not
             // jump back to its start.
@@ -351,12 +352,14 @@ namespace Game
 
         /// <summary>
         /// Wraps past either end of the fish's song list: -1 becomes the last song, count becomes
-        /// 0. Does nothing on a locked fish.
+        /// 0. A locked fish keeps its stored level.
         /// </summary>
         public void ChangeLevel(int num)
         {
             if (isLock())
             {
+                levelIndex = MusicLevelDic[curFishTemp.id];
+                levelCon.selectedIndex = levelIndex;
                 return;
             }
             var count = curFishTemp.fishingBgmId.Length;
@@ -389,7 +392,7 @@ namespace Game
                 num = 1;
             }
             FishingBgmTemp fbt = AppMain.Inst.ConfigMgr.FishingBgmConfig.Get(curFishTemp.fishingBgmId[levelIndex]);
-            int bpm = (int)float.Parse(fbt.musicBPM);
+            int bpm = (int)float.Parse(fbt.musicBPM, CultureInfo.InvariantCulture);
             speedT.timeScale = bpm / 120f;
             speedCon.selectedIndex = num - 1;
             MusicSpeedDic[curFishTemp.id] = num;

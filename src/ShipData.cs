@@ -78,9 +78,8 @@ namespace Game
         {
             get
             {
-                // Integer division runs before the ceiling, so it truncates. For example, 45 out
-                // of 70 gives 4500/70 = 64. If maxHp is 0, this throws.
-                return Mathf.CeilToInt((curHp * 100) / maxHp);
+                // The percentage is rounded up: 45 out of 70 is 64.3, so 65.
+                return Mathf.CeilToInt((curHp * 100) / (float)maxHp);
             }
         }
     }

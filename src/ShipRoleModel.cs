@@ -131,13 +131,15 @@ namespace Game
 
         public void PlayFDefault()
         {
+            // Back to default: any long attack has ended.
+            isLongAttacking = false;
             PlayAction("fDefault", shipmodel.DefaultName, true, true);
         }
 
         //表情结束
         public void PlayShowEnd()
         {
-            PlayAction("sQteShowEnd", "fDefault", false, true);
+            PlayAction("sQteShowEnd", shipmodel.DefaultName, false, true);
         }
 
         #region  改
@@ -146,7 +148,7 @@ namespace Game
         /// </summary>
         public void PlayMiss0()
         {
-            PlayAction("sHit", "fDefault", false, true);
+            PlayAction("sHit", shipmodel.DefaultName, false, true);
         }
 
         /// <summary>
@@ -173,7 +175,7 @@ namespace Game
         {
             AppMain.Inst.SoundMgr.PlayEffectById(32);
             // While a long attack is running, only the sound plays, so the hold animation is not
-            // interrupted. Nothing shown here clears isLongAttacking.
+            // interrupted. PlayFDefault clears isLongAttacking.
             if (isLongAttacking)
             {
                 return;
@@ -193,7 +195,7 @@ namespace Game
 
         public void PlayFishingFailed()
         {
-            PlayAction("fDefault", "fDefault", false, true);
+            PlayAction("fDefault", shipmodel.DefaultName, false, true);
         }
 
         public void PlaySuprise()
@@ -249,7 +251,7 @@ namespace Game
                 SpineUtil.PlayAction(shipmodel.Anim, shipname, shiploop, speed);
                 if (!shiploop)
                 {
-                    SpineUtil.AddAction(shipmodel.Anim, "fDefault", true, 0f, speed);
+                    SpineUtil.AddAction(shipmodel.Anim, shipmodel.DefaultName, true, 0f, speed);
                 }
             }
         }

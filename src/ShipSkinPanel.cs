@@ -207,10 +207,10 @@ namespace Game
             // The list is filled on show, not in OnInit.
             shipList.numItems = AppMain.Inst.ConfigMgr.ShipConfig.Count;
             UIUtils.ShowOverScreenPanel();
-            // ShipId missing from the list gives -1, so the view scrolls to 0. The +1 is there
-            // because the selected item sits one after the first visible child.
+            // The -1 is there because the selected item sits one after the first visible child, so
+            // the equipped ship is the selected one.
             var index = shipIdList.IndexOf(GlobalData.Player.ShipId);
-            index++;
+            index--;
             UnityEngine.Debug.Log("UseIndex to view " + index);
             shipList.ScrollToView(index, true);
         }

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 using Spine.Unity;
 using Spine;
 using FairyGUI;
@@ -258,9 +259,9 @@ namespace Game
         {
             // Only the first bgm of the fish sets the tempo.
             FishingBgmTemp bnmtemp = AppMain.Inst.ConfigMgr.FishingBgmConfig.Get(AppMain.Inst.ConfigMgr.FishConfig.Get(fishid).fishingBgmId[0]);
-            float bpm = float.Parse(bnmtemp.musicBPM);
+            float bpm = float.Parse(bnmtemp.musicBPM, CultureInfo.InvariantCulture);
             // 120 BPM plays at normal speed and 150 BPM at 1.25x. musicBPM must parse as a float
-            // in the current culture.
+            // with a decimal point.
             float scale = bpm / 120;
             t.timeScale = scale;
         }
@@ -348,6 +349,8 @@ namespace Game
             {
                 view.alpha = val;
             }, 0f, 0.25f);
+            // Runs while Time.timeScale is 0, as the show animation does.
+            t.SetUpdate(true);
             // This only fades the view; hiding or removing it is left to cb.
             if(cb != null)
             {

@@ -175,7 +175,7 @@ namespace Game
         {
             col.a = 0.5f;
             seanMat.DOColor(col, 2);
-            haimaskMat.DOColor(col, 2);
+            haimaskMat.DOColor(maskCol, 2);
         }
 
         public void ChangeWaveSpeed(bool up)

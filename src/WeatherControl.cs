@@ -49,7 +49,11 @@ namespace Game
             if (speedUp)
             {
                 changeMoveSpeed(true);
-                StartMove();
+                // A cycle still running keeps going; a second one would fight it.
+                if (tw == null || !tw.IsPlaying())
+                {
+                    StartMove();
+                }
             }
             else
             {

@@ -87,16 +87,20 @@ namespace Game
 		{
             rainEffect = AppMain.Inst.ModelMgr.CreateRainEffect().GetComponent<RainEffect>();
             rainEffect.transform.position = new Vector3(0,600,-55);
-            // The rainOver callback clears rainEffect, so ChangeWind does nothing once the rain
-            // has ended.
-            rainEffect.SetData(rainOver);
+            // The rainOver callback clears rainEffect if it is still this rain, so ChangeWind
+            // does nothing once the rain has ended.
+            RainEffect rain = rainEffect;
+            rainEffect.SetData(() => rainOver(rain));
            
 
 		}
 
-        void rainOver()
+        void rainOver(RainEffect rain)
         {
-            rainEffect = null;
+            if (rainEffect == rain)
+            {
+                rainEffect = null;
+            }
         }
 
         public void ChangeWind()

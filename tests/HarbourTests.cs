@@ -209,6 +209,10 @@ namespace Tests
             host.Run("wait 2\nclick nextSongBtn\nclick nextSongBtn\nclick nextSongBtn\nclick level2");
             Assert.Equal("Image/FishName/fish2", FishName());
             Assert.Equal(2, Page("SelectPanel"));
+            // From the Shark's third song to a locked fish with two songs (the Octopus, priced here).
+            AppMain.Inst.ConfigMgr.FishConfig.Get(1).openNeed = 100;
+            host.Run("click nextSongBtn");
+            Assert.Equal(("Image/FishName/fish3", 1), (FishName(), Page("SelectPanel", "c2")));
         }
 
         [Fact]
@@ -217,6 +221,7 @@ namespace Tests
             var host = Play.Harbour();
             host.Run("click settingBtn\nwait 0.5\nclick n0/2\nwait 0.5\nclick nextBtn\nclick nextBtn\nclick preBtn");
             Assert.Equal("0.195", Play.Text("timeText"));
+            Assert.Equal(960 - 39 * 4f, Find("guideItem").x, 2);  // 4 px a 5 ms step: the marker's 1920 px in 2.4 s
             host.Run("press preBtn\nwait 1");
             Assert.InRange(float.Parse(Play.Text("timeText")), 0.214f, 0.221f); // 4 or 5 steps
             host.Run("wait 40\nrelease preBtn\nclick preBtn");

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using FairyGUI;
 using Game;
@@ -220,6 +221,8 @@ namespace Tests
             To(8.5f);
             Assert.Equal(2, Page("GuidePanel"));
             Assert.NotNull(UIHost.Find("pointUp"));      // the hit-point arrows
+            To(9.6f);                                    // the left hand clicks from guide time 8.0 to 9.2 (music 8.8 to 10.0)
+            Assert.True(((GComponent)UIHost.Find("leftHand")).GetTransition("clicking").playing);
             PlayMap(1001, from: 8.5f, skip: holdsAndTwoHands);   // single taps only
             Assert.Equal(1600, S.curScore);
             while (!Created("GuideTextPanel")) host.Wait(Frame);
@@ -285,6 +288,32 @@ namespace Tests
             Assert.Equal(level, mgr.GetLevel());
             Assert.Equal(scale, mgr.GetMoneyScale());
             Assert.Equal(misses == 0, mgr.AllCombo);
+        }
+
+        [Fact]
+        public void AFlawlessRoundOfFewerThanTenNotesGradesSSS()
+        {
+            Play.Start();
+            Assert.Equal(QteScoreMgr.QteLevel_SSS, new QteScoreMgr(8).GetLevel());
+        }
+
+        [Fact]
+        public void UnderACommaLocaleTheTutorialReadsItsTimesAsWritten()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                Tutorial();
+                To(3); Tap(L);                           // hit windows of "0.75" and such
+                Assert.Equal(1, S.perfectCount);
+                To(8.5f);                                // the guide entry at "7.6"
+                Assert.Equal(2, Page("GuidePanel"));
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -391,6 +420,8 @@ namespace Tests
             To(10.5f);
             Assert.Equal(combo, S.comboCount);
             Assert.Equal((misses, hp), (S.missCount, B.Shipdata.CurHp));
+            while (B.Shipdata.CurHp == hp) host.Wait(Frame);    // the down hold at 11.0, let pass, hits the ship
+            Assert.Equal("fBeHit", B.shiproleModel.Rolemodel.Anim.AnimationName);
         }
 
         [Fact]
@@ -401,7 +432,7 @@ namespace Tests
             ship.CurHp = 100;
             Assert.Equal(70, ship.CurHp);
             ship.CurHp -= 25;
-            Assert.Equal(64, ship.HpStaus);              // 45 of 70, truncated
+            Assert.Equal(65, ship.HpStaus);              // 45 of 70, rounded up
             ship.CurHp = -5;
             Assert.Equal((0, false), (ship.CurHp, ship.IsLife));
             ship.CurHp = 70;

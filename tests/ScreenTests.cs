@@ -27,6 +27,9 @@ namespace Tests
             Assert.Equal(new[] { 301, 302, 303, 304, 305 }.Select(id => AppMain.Inst.ConfigMgr.CNConfig.Get(id).word), types.Select(b => b.text));
             string Listed() => string.Join(",", Kids("itemList").Select(i => ((GComponent)i).GetChild("nameText").text));
             Assert.Equal("Fisher,First Catch,Full Combo,Tuna Master,New Ship", Listed());
+            // A finished entry, then one not yet finished (status 0), on the same row.
+            host.Run("click typeList/2\nclick typeList/4");
+            Assert.Equal(("New Ship", 0), (Listed(), ((GComponent)Kids("itemList")[0]).GetController("c1").selectedIndex));
             host.Do("click typeList/1");
             Assert.Equal("Fisher,First Catch", Listed());
             // One perfect Tuna round: a catch (needType 1) and a full combo on fish 2 (needType 3).
@@ -69,9 +72,14 @@ namespace Tests
             host.Do("drag itemList/1 grid1 540 150");
             Assert.Equal(("2@2", "1,4,5"), (Grid(1), Box()));
             Assert.NotNull(Find("TipDialog"));
-            // The shell, put on grid 0's top right cell, is picked up there and moved to grid 5.
-            host.Run("wait 2\ndrag itemList/0 grid0 290 130");
-            Assert.Equal(("1@1", "4,5,6"), (Grid(0), Box()));
+            // The plant, the last page's one item, leaves the box: the box goes back to its last page.
+            host.Run("wait 2\nclick nextBtn\ndrag itemList/0 grid3 1170 140");
+            Assert.Equal(("6@0", "1,4,5"), (Grid(3), Box()));
+            // The shell, put on grid 0's top right cell of a panel 150 below the screen's top, is picked up there and moved to grid 5.
+            View<HomePanel>("HomePanel").y = 150;
+            host.Do("drag itemList/0 grid0 290 280");
+            View<HomePanel>("HomePanel").y = 0;
+            Assert.Equal(("1@1", "4,5"), (Grid(0), Box()));
             host.Do("drag grid0/4 grid5 170 460");
             Assert.Equal(("", "1@0", 0), (Grid(0), Grid(5), Kids("grid0").Count(k => k is HomeGridItem)));
             // Touching the placed lamp picks it up: the masks show where it fits.

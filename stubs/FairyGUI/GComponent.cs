@@ -16,6 +16,7 @@ namespace FairyGUI
         public int numChildren => children.Count;
         public GObject GetChild(string name) => children.FirstOrDefault(c => c.name == name);
         public GObject GetChildAt(int index) => children[index];
+        public int GetChildIndex(GObject child) => children.IndexOf(child);
         public Controller GetController(string name) => controllers.FirstOrDefault(c => c.name == name);
         public Transition GetTransition(string name) => transitions.FirstOrDefault(t => t.name == name);
 
