@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 6: song selection, ship skins, the harbour's buttons, settings, calibration and credits.</summary>
+    /// <summary>Song selection, ship skins, the harbour's buttons, settings, calibration and credits.</summary>
     public class HarbourTests
     {
         static GObject Find(string name) => UIHost.Find(name);

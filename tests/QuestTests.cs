@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 7: quests from the harbour's NPCs, item drops and the thanks page.</summary>
+    /// <summary>Quests from the harbour's NPCs, item drops and the thanks page.</summary>
     public class QuestTests
     {
         static PlayerInfo P => GlobalData.Player;

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The fishing round (issue 5): its jobs as a player drives them, then the rules they rest on.</summary>
+    /// <summary>The fishing round: its jobs as a player drives them, then the rules they rest on.</summary>
     public class RoundTests
     {
         const string L = "qteLeftClickGraph", R = "qteRightClickGraph";

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 9: progress kept across a quit and a new start on the same save folder.</summary>
+    /// <summary>Progress kept across a quit and a new start on the same save folder.</summary>
     public class SaveTests
     {
         static Host Restart(Host host, string save)

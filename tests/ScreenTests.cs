@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Issue 8: the screens no button opens, opened as the code opens its panels.</summary>
+    /// <summary>The screens no button opens, opened as the code opens its panels.</summary>
     public class ScreenTests
     {
         static T View<T>(string name) where T : BasePanel, new() => AppMain.Inst.ViewMgr.GetView<T>(name);
