@@ -22,13 +22,13 @@ namespace Game
         /// <summary>
         /// Sorts ascending by createTime, so the manager can walk the list in order.
         /// </summary>
-        public int CompareTo(BuyuBeatData a)
+        public int CompareTo(BuyuBeatData other)
         {
-            if (a.createTime < createTime)
+            if (other.createTime < createTime)
             {
                 return 1;
             }
-            if (a.createTime > createTime)
+            if (other.createTime > createTime)
             {
                 return -1;
             }

@@ -151,8 +151,8 @@ namespace Game
         /// </summary>
         void setSpeed( int speed )
         {
-            float bmp = float.Parse(bgmTemp.musicBPM, CultureInfo.InvariantCulture);
-            gameSpeed = speed / bmp;
+            float bpm = float.Parse(bgmTemp.musicBPM, CultureInfo.InvariantCulture);
+            gameSpeed = speed / bpm;
         }
 
         public void BuyuExit()

@@ -319,9 +319,9 @@ namespace Game
             }
         }
 
-        private void checkClickAct(int type, bool clicked = true)
+        private void checkClickAct(int pos, bool clicked = true)
         {
-            switch (type)
+            switch (pos)
             {
                 case LeftPos:
                     // A left tap during a right hold plays a combined attack instead, but only for
@@ -386,12 +386,12 @@ namespace Game
                 {
                     if (data.eleTemp.clickType == ClickType_Left_Clicking)
                     {
-                        hasRight = true;
+                        hasLeft = true;
                     }
 
                     if (data.eleTemp.clickType == ClickType_Right_Clicking)
                     {
-                        hasLeft = true;
+                        hasRight = true;
                     }
                 }
 

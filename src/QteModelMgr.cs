@@ -69,16 +69,16 @@ namespace Game
 
 
             QteMoveElementModel maxModel = null;
-            float maxPos = 0;
+            float maxT = 0;
 
             // Picks the element furthest along its curve; on an exact tie, one on the touched side
             // wins. Elements at t 0 are never chosen.
             foreach (var model in getList)
             {
-                if (model.timeCurve.t > maxPos)
+                if (model.timeCurve.t > maxT)
                 {
                     maxModel = model;
-                    maxPos = model.timeCurve.t;
+                    maxT = model.timeCurve.t;
                 }
                 else if (model.timeCurve.t == maxModel.timeCurve.t && model.eleTemp.clickPos == pos)
                 {
@@ -133,7 +133,7 @@ namespace Game
             return GetPointModel(temp, startTime, timediff, holdTime);
         }
 
-        public static QteMoveElementModel GetLineModel(BuyuElementTemp temp, float oldTime, float timediff, int holdTime)
+        public static QteMoveElementModel GetLineModel(BuyuElementTemp temp, float startTime, float timediff, int holdTime)
         {
             // Reuse needs an idle element with the same config id; otherwise the pool grows by
             // one.
@@ -141,13 +141,13 @@ namespace Game
             {
                 if (!data.UseFlag && data.eleTemp.id == temp.id)
                 {
-                    data.SetData(temp, oldTime, timediff, holdTime);
+                    data.SetData(temp, startTime, timediff, holdTime);
                     return data;
                 }
             }
 
             QteMoveElementModel model = createLineElement();
-            model.SetData(temp, oldTime, timediff, holdTime);
+            model.SetData(temp, startTime, timediff, holdTime);
             lineQteList.Add(model);
 
             return model;
@@ -159,17 +159,17 @@ namespace Game
             return model;
         }
 
-        public static QteMoveElementModel GetPointModel(BuyuElementTemp temp, float oldTime, float timediff, int holdTime)
+        public static QteMoveElementModel GetPointModel(BuyuElementTemp temp, float startTime, float timediff, int holdTime)
         {
-            bool random = false;
+            bool gold = false;
             if (temp.clickType == 1 || temp.clickType == 3)
             {
                 // About 1 in 30 taps (29 out of 0..29, given an exclusive upper bound) becomes a
                 // gold element.
-                int rando = RandomUtil.Random(0, 30);
-                if (rando >= 29)
+                int roll = RandomUtil.Random(0, 30);
+                if (roll >= 29)
                 {
-                    random = true;
+                    gold = true;
                 }
             }
 
@@ -178,8 +178,8 @@ namespace Game
             {
                 if (!data.UseFlag && data.eleTemp.id == temp.id)
                 {
-                    data.SetData(temp, oldTime, timediff, holdTime);
-                    if (random)
+                    data.SetData(temp, startTime, timediff, holdTime);
+                    if (gold)
                     {
                         data.SetGold();
                     }
@@ -188,8 +188,8 @@ namespace Game
             }
 
             QteMoveElementModel model = createPointElement(temp.modelName);
-            model.SetData(temp, oldTime, timediff, holdTime);
-            if (random)
+            model.SetData(temp, startTime, timediff, holdTime);
+            if (gold)
             {
                 model.SetGold();
             }

@@ -135,8 +135,8 @@ namespace Game
         {
             // Tween duration that keeps the curve's average x speed until the element reaches x =
             // -5000. Example: x 0, path width 2000 over 4 s gives (5000+0)/(2000/4)=10 s.
-            float diff = (5000+this.transform.position.x)/((this.movedata.Sv.x-this.movedata.Ev.x)/this.timeCurve.continueTime);
-            Tweener tw = this.gameObject.transform.DOMoveX(-5000,diff).SetEase(Ease.Linear);
+            float duration = (5000+this.transform.position.x)/((this.movedata.Sv.x-this.movedata.Ev.x)/this.timeCurve.continueTime);
+            Tweener tw = this.gameObject.transform.DOMoveX(-5000,duration).SetEase(Ease.Linear);
             tw.OnComplete(this.completeLineOverMove);
         }
 

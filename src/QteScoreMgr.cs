@@ -146,9 +146,9 @@ namespace Game
         {
             // Thresholds are fractions of the note count, rounded up: with 100 notes, 10 misses,
             // 20 goods, 5 goods; with 8 notes, 1, 2 and 1.
-            int miss = Mathf.CeilToInt(allCount * 0.1f);
-            int good = Mathf.CeilToInt(allCount * 0.2f);
-            int five = Mathf.CeilToInt(allCount * 0.05f);
+            int tenPercent = Mathf.CeilToInt(allCount * 0.1f);
+            int twentyPercent = Mathf.CeilToInt(allCount * 0.2f);
+            int fivePercent = Mathf.CeilToInt(allCount * 0.05f);
 
             Debug.Log("评分统计");
             Debug.Log("All  " + allCount);
@@ -158,7 +158,7 @@ namespace Game
             Debug.Log("Fc   " + AllCombo);
 
             // At least 10% misses or 20% goods gives B; any miss at all caps the grade at A.
-            if (missCount >= miss || goodCount >= good)
+            if (missCount >= tenPercent || goodCount >= twentyPercent)
             {
                 return QteLevel_B;
             }
@@ -168,18 +168,18 @@ namespace Game
                 return QteLevel_A;
             }
 
-            if (goodCount < good && goodCount >= miss)
+            if (goodCount < twentyPercent && goodCount >= tenPercent)
             {
                 return QteLevel_A;
             }
 
             // Goods between 5% and 10% give S, below 5% SS, none SSS.
-            if (goodCount < miss && goodCount >= five)
+            if (goodCount < tenPercent && goodCount >= fivePercent)
             {
                 return QteLevel_S;
             }
 
-            if (goodCount != 0 && goodCount < five)
+            if (goodCount != 0 && goodCount < fivePercent)
             {
                 return QteLevel_SS;
             }
