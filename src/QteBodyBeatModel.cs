@@ -13,7 +13,7 @@ namespace Game
         private float playTime = 2f;
         private float clickTimeDiff = 0.02f;
         private float minTime = 0.5f;
-        private Spine.Unity.BoneFollower bf;
+        private Spine.Unity.BoneFollower boneFollower;
 
         /// <summary>
         /// Adds a Complete handler on every call, so call it once per instance.
@@ -21,15 +21,15 @@ namespace Game
         public void SetData(string boneName, int sIndex, Spine.Unity.SkeletonAnimation parent)
         {
             anim = this.GetComponent<Spine.Unity.SkeletonAnimation>();
-            bf = this.GetComponent<Spine.Unity.BoneFollower>();
+            boneFollower = this.GetComponent<Spine.Unity.BoneFollower>();
             anim.state.Complete += CompleteCallback;
             soundIndex = sIndex;
             BoneName = boneName;
-            bf.SkeletonRenderer = parent;
-            bf.boneName = boneName;
+            boneFollower.SkeletonRenderer = parent;
+            boneFollower.boneName = boneName;
             // Follows the bone in x and y only. The next line pins z to -68 so the node keeps a
             // fixed depth.
-            bf.followZPosition = false;
+            boneFollower.followZPosition = false;
             this.transform.position = new Vector3(this.transform.position.x, this.transform.position.y, -68f);
             // start plays once, then default loops, queued after it with no delay.
             SpineUtil.PlayAction(anim, "start", false);

@@ -10,7 +10,7 @@ namespace Game
 	{
 		GTextField scoreText;
 		Transition numTrans;
-		Transition sTrans;
+		Transition showTrans;
 		Transition holdTrans;
 		Transition hideTrans;
 		bool hided;
@@ -20,7 +20,7 @@ namespace Game
 			base.ConstructFromXML(xml);
 			scoreText = GetChild("scoreText").asTextField;
 			numTrans = GetTransition("t0");
-			sTrans = GetTransition("t2");
+			showTrans = GetTransition("t2");
 			holdTrans = GetTransition("t1");
 			hideTrans = GetTransition("t3");
 		}
@@ -39,7 +39,7 @@ namespace Game
 			// After a hide, the show transition plays first and the looping hold starts when it
 			// completes.
 			if (hided) {
-				sTrans.Play(startOver);
+				showTrans.Play(startOver);
 				hided = false;
 			} else {
 				startOver();
@@ -48,7 +48,7 @@ namespace Game
 				numTrans.Stop();
 			// The number pulse only plays when the show transition is not running, so the two
 			// never overlap.
-			if (!sTrans.playing)
+			if (!showTrans.playing)
 				numTrans.Play();
 		}
 
@@ -57,7 +57,7 @@ namespace Game
 			// Guard keeps repeated misses from restarting the hide transition.
 			if (hided)
 				return;
-			sTrans.Stop();
+			showTrans.Stop();
 			holdTrans.Stop();
 			numTrans.Stop();
 			hideTrans.Play();
