@@ -212,11 +212,11 @@ namespace Game
             }
 
             // add quest
-            QuestMgr.CheckQuest(1, 1, BigFishData.id, hard);
-            QuestMgr.CheckQuest(2, ScoreMgr.maxCombo, BigFishData.id, hard);
-            QuestMgr.CheckQuest(3, Shipdata.HpStaus, BigFishData.id, hard);
-            QuestMgr.CheckQuest(4, ScoreMgr.HitCount, BigFishData.id, hard);
-            QuestMgr.CheckQuest(5, ScoreMgr.Score, BigFishData.id, hard);
+            QuestMgr.CheckQuest(QuestMgr.QuestType_Buyu, 1, BigFishData.id, hard);
+            QuestMgr.CheckQuest(QuestMgr.QuestType_Combo, ScoreMgr.maxCombo, BigFishData.id, hard);
+            QuestMgr.CheckQuest(QuestMgr.QuestType_Hp, Shipdata.HpStaus, BigFishData.id, hard);
+            QuestMgr.CheckQuest(QuestMgr.QuestType_Hit, ScoreMgr.HitCount, BigFishData.id, hard);
+            QuestMgr.CheckQuest(QuestMgr.QuestType_Score, ScoreMgr.Score, BigFishData.id, hard);
 
             GlobalData.Player.HomeData.CheckFish(BigFishData.id, bgmTemp.id, 1, ScoreMgr.Score, ScoreMgr.GetLevel(), ScoreMgr.AllCombo);
         }

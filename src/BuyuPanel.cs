@@ -249,7 +249,7 @@ namespace Game
             {
                 return;
             }
-            BuyuManager.Inst.ShowQteScore(1);
+            BuyuManager.Inst.ShowQteScore(QteClickMgr.LeftPos);
         }
         private void onTouchBeginRightMask()
         {
@@ -257,7 +257,7 @@ namespace Game
             {
                 return;
             }
-            BuyuManager.Inst.ShowQteScore(2);
+            BuyuManager.Inst.ShowQteScore(QteClickMgr.RightPos);
         }
         private void onTouchEndLeftMask()
         {
@@ -265,7 +265,7 @@ namespace Game
             {
                 return;
             }
-            BuyuManager.Inst.QteTouchEnd(1);
+            BuyuManager.Inst.QteTouchEnd(QteClickMgr.LeftPos);
 
           
         }
@@ -275,7 +275,7 @@ namespace Game
             {
                 return;
             }
-            BuyuManager.Inst.QteTouchEnd(2);
+            BuyuManager.Inst.QteTouchEnd(QteClickMgr.RightPos);
         }
         public void LineMiss()
         {
@@ -284,7 +284,7 @@ namespace Game
         public void PlayMiss(int pos)
         {
             // A miss plays status effect type 2.
-            PlayStatusEffect(2,pos);
+            PlayStatusEffect(QteScoreMgr.Miss,pos);
             clickCountItem.Miss();
         }
         public void PlayClick(int type,int pos)

@@ -413,7 +413,7 @@ namespace Game
         #region 公共函数
         public bool IsLine(BuyuElementTemp temp)
         {
-            if (temp.clickType == 2 || temp.clickType == 4)
+            if (temp.clickType == ClickType_Left_Clicking || temp.clickType == ClickType_Right_Clicking)
             {
                 return true;
             }

@@ -178,7 +178,7 @@ namespace Game
             {
                 return;
             }
-            BuyuManager.Inst.ScoreMgr.SetScore(1);
+            BuyuManager.Inst.ScoreMgr.SetScore(QteScoreMgr.Perfect);
 
             preClickTime = Time.time;
             rolePlayAction();

@@ -110,7 +110,7 @@ namespace Game
             BuyuElementTemp temp = AppMain.Inst.ConfigMgr.BuyuElementConfig.Get(eleid);
             // Click types 2 and 4 are hold notes drawn as lines; the rest are point notes, pooled
             // separately.
-            if (temp.clickType == 2 || temp.clickType == 4)
+            if (temp.clickType == QteClickMgr.ClickType_Left_Clicking || temp.clickType == QteClickMgr.ClickType_Right_Clicking)
             {
                 QteMoveElementModel model = createLineElement();
                 model.Init(temp);
@@ -126,7 +126,7 @@ namespace Game
 
         public static QteMoveElementModel GetModel(BuyuElementTemp temp, float startTime, float timediff, int holdTime)
         {
-            if (temp.clickType == 2 || temp.clickType == 4)
+            if (temp.clickType == QteClickMgr.ClickType_Left_Clicking || temp.clickType == QteClickMgr.ClickType_Right_Clicking)
             {
                 return GetLineModel(temp, startTime, timediff, holdTime);
             }
@@ -162,7 +162,7 @@ namespace Game
         public static QteMoveElementModel GetPointModel(BuyuElementTemp temp, float startTime, float timediff, int holdTime)
         {
             bool gold = false;
-            if (temp.clickType == 1 || temp.clickType == 3)
+            if (temp.clickType == QteClickMgr.ClickType_Left_Click || temp.clickType == QteClickMgr.ClickType_Right_Click)
             {
                 // About 1 in 30 taps (29 out of 0..29, given an exclusive upper bound) becomes a
                 // gold element.

@@ -373,11 +373,11 @@ namespace Game
         private int SetScore()
         {
             float ct = this.timeCurve.t;
-            int score = 0;
+            int score = QteScoreMgr.Good;
             // A perfect press is within CheckRate of CheckT in curve time; anything else scores 0.
             if(Mathf.Abs(ct-this.movedata.CheckT)<=this.movedata.CheckRate)
             {
-                score = 1;
+                score = QteScoreMgr.Perfect;
             }
 
              return score;

@@ -86,13 +86,13 @@ namespace Game
 				break;
 			}
 			switch (type) {
-			case 0:
+			case QteScoreMgr.Good:
 				PlayGood();
 				break;
-			case 1:
+			case QteScoreMgr.Perfect:
 				PlayPef();
 				break;
-			case 2:
+			case QteScoreMgr.Miss:
 				PlayMiss();
 				break;
 			}
