@@ -50,7 +50,7 @@ namespace Game
         void overPlay()
         {
             // For example, 30 of 120 HP gives 0.25 × 368 = 92 px.
-            curBar.width = (float)shipdata.CurHp / (float)shipdata.maxHp * 368;
+            curBar.width = (float)shipdata.CurHp / shipdata.maxHp * 368;
         }
      
         public void HideHpBar()
@@ -74,7 +74,7 @@ namespace Game
         /// </summary>
         void updateHp(float t = 1)
         {
-            curBar.width= (float)shipdata.CurHp / (float)shipdata.maxHp * 368;
+            curBar.width= (float)shipdata.CurHp / shipdata.maxHp * 368;
             if (moveTran.playing)
             {
                 moveTran.Stop();

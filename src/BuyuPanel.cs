@@ -238,8 +238,7 @@ namespace Game
         }
         void showBar()
         {
-            float t = BuyuManager.Inst.timediff * 16;
-            hpbar.ShowHpBar(t);
+            hpbar.ShowHpBar(BuyuManager.Inst.timediff * 16);
         }
      
         private void onTouchBeginLeftMask()

@@ -155,8 +155,7 @@ namespace Game
 
         private static QteMoveElementModel createLineElement()
         {
-            QteMoveElementModel model = AppMain.Inst.ModelMgr.CreateLineQteElement().AddComponent<QteMoveElementModel>();
-            return model;
+            return AppMain.Inst.ModelMgr.CreateLineQteElement().AddComponent<QteMoveElementModel>();
         }
 
         public static QteMoveElementModel GetPointModel(BuyuElementTemp temp, float startTime, float timediff, int holdTime)
