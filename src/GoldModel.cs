@@ -71,28 +71,28 @@ namespace Game
             {
                 return;
             }
-            Spine.Slot numSlot = Anim.Skeleton.FindSlot("num2");
-            Spine.Slot numSlot2 = Anim.Skeleton.FindSlot("num1");
-            int a = 10;
-            int b = 10;
+            Spine.Slot num2Slot = Anim.Skeleton.FindSlot("num2");
+            Spine.Slot num1Slot = Anim.Skeleton.FindSlot("num1");
+            int firstDigit = 10;
+            int secondDigit = 10;
 
             string nums = num.ToString();
             // Meant for 1 to 99. For 47, num1 shows 4 and num2 shows 7. For 7, num1 shows 7 and
             // num2 gets NumTex[10].
             if (nums.Length == 2)
             {
-                a = num / 10;
-                b = num % 10;
+                firstDigit = num / 10;
+                secondDigit = num % 10;
             }
             else
             {
-                a = num % 10;
-                b = 10;
+                firstDigit = num % 10;
+                secondDigit = 10;
             }
-            Texture2D tex = NumTex[b];
-            SpineUtil.CreateRegionAttackmentByTexture(numSlot, tex);
-            tex = NumTex[a];
-            SpineUtil.CreateRegionAttackmentByTexture(numSlot2, tex);
+            Texture2D tex = NumTex[secondDigit];
+            SpineUtil.CreateRegionAttackmentByTexture(num2Slot, tex);
+            tex = NumTex[firstDigit];
+            SpineUtil.CreateRegionAttackmentByTexture(num1Slot, tex);
         }
 
         public void Over()
