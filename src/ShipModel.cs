@@ -9,7 +9,7 @@ namespace Game
         private ShipData shipdata;
         public Spine.Unity.SkeletonAnimation Anim;
         private int curLevel = 1;
-        private Spine.TrackEntry tc;
+        private Spine.TrackEntry reverseEntry;
 
         //总速度
         public float AnimSpeed = 1f;
@@ -38,13 +38,13 @@ namespace Game
             {
                 return;
             }
-            int temp = curLevel;
+            int previousLevel = curLevel;
             curLevel = targetlevel;
-            if (targetlevel < temp)
+            if (targetlevel < previousLevel)
             {
                 // The reverse branch is chosen by the starting level, so a drop from 3 to 2 also
                 // runs Level3To1.
-                switch (temp)
+                switch (previousLevel)
                 {
                     case 2:
                         Level2To1();
@@ -91,9 +91,9 @@ namespace Game
         {
             // A reversed clip counts down toward time 0. Within 0.1 it is treated as finished, and
             // the pending callback runs once.
-            if (tc != null && Mathf.Abs(tc.AnimationTime) <= 0.1f)
+            if (reverseEntry != null && Mathf.Abs(reverseEntry.AnimationTime) <= 0.1f)
             {
-                tc = null;
+                reverseEntry = null;
                 replaycb();
                 replaycb = null;
             }
@@ -116,20 +116,20 @@ namespace Game
                 QteModelMgr.ShowComboEffect();
             }
             // 2→3 first rewinds the level-1 clip, then level2To3Cb plays fLevelup2 forward.
-            tc = playLevelUpAnim(-3f * AnimSpeed, "fLevelup1");
+            reverseEntry = playLevelUpAnim(-3f * AnimSpeed, "fLevelup1");
             replaycb = level2To3Cb;
         }
 
         private void Level2To1()
         {
-            tc = playLevelUpAnim(-1f * AnimSpeed, "fLevelup1");
+            reverseEntry = playLevelUpAnim(-1f * AnimSpeed, "fLevelup1");
             replaycb = defaultPlay;
         }
 
         private void Level3To1()
         {
             Debug.Log("3to1 " + Time.time);
-            tc = playLevelUpAnim(-2f * AnimSpeed, "fLevelup2");
+            reverseEntry = playLevelUpAnim(-2f * AnimSpeed, "fLevelup2");
             replaycb = defaultPlay;
         }
 
