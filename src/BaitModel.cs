@@ -17,17 +17,17 @@ namespace Game
             transform.SetParent(BuyuManager.Inst.scene.transform);
             render = BuyuManager.Inst.ShipAnimation;
             bone = render.skeleton.FindBone("characterSlot");
-            int big = RandomUtil.Random(200, 1200);
+            int randomX = RandomUtil.Random(200, 1200);
             // Gives a speed between 0.02 and 0.04.
             float speed = RandomUtil.Random(20, 40) / 1000f;
 
             Vector3 start = new Vector3(bone.worldX + render.transform.position.x, bone.WorldY + render.transform.position.y, -68f);
-            Vector3 end = new Vector3(big - 400, -650f, -68f);
+            Vector3 end = new Vector3(randomX - 400, -650f, -68f);
             // The control point sits midway in x, at a random height from 500 to 1200, which makes
             // the arc.
-            Vector3 pos = new Vector3((end.x + start.x) / 2, RandomUtil.Random(500, 1200), -68f);
+            Vector3 center = new Vector3((end.x + start.x) / 2, RandomUtil.Random(500, 1200), -68f);
             BezierCurve curve = gameObject.AddComponent<BezierCurve>();
-            curve.SetParams(start, pos, end, speed, Dispose, false);
+            curve.SetParams(start, center, end, speed, Dispose, false);
         }
 
         void Update()

@@ -22,10 +22,10 @@ namespace Game
         /// Attaches the effect to a bone of another skeleton. The z value is fixed at -58 because
         /// followZPosition is off.
         /// </summary>
-        public void SetParam(Spine.Unity.SkeletonAnimation anim,string boneName)
+        public void SetParam(Spine.Unity.SkeletonAnimation targetAnim,string boneName)
         {
             Spine.Unity.BoneFollower follower = this.GetComponent<Spine.Unity.BoneFollower>();
-            follower.skeletonRenderer = anim;
+            follower.skeletonRenderer = targetAnim;
             follower.boneName = boneName;
             follower.followZPosition = false;
             this.transform.position = new Vector3(0, 0, -58f);

@@ -155,28 +155,28 @@ namespace Game
         public void JumpToShip(Action cb,Action maxCb)
         {
             SpineUtil.PlayAction(this.Anim,"fEndJump",false,playSpeed,0);
-            FishCurveParam c = new FishCurveParam();
+            FishCurveParam jumpCurve = new FishCurveParam();
             Vector3 startv = this.transform.position;
             Vector3 centerv = new Vector3(this.fishtemp.endJumpParam[0],startv.y+this.fishtemp.endJumpParam[1],startv.z);
             Vector3 endv = new Vector3(this.fishtemp.endJumpParam[2],this.fishtemp.endJumpParam[3],startv.z);
             // Jump length is template 999's beat count times the beat interval; it is divided by
             // gameSpeed when passed to the curve.
-            c.SetData(startv, centerv, endv, (AppMain.Inst.ConfigMgr.BuyuElementConfig.Get(999).moveBeats*BuyuManager.Inst.timediff));
-            c.flip = true;
+            jumpCurve.SetData(startv, centerv, endv, (AppMain.Inst.ConfigMgr.BuyuElementConfig.Get(999).moveBeats*BuyuManager.Inst.timediff));
+            jumpCurve.flip = true;
             if(this.timebc == null)
             {
                 this.timebc = this.gameObject.GetComponent<TimeBezierCurve>();
             }
-            this.transform.position = c.startVec;
-            this.Anim.skeleton.flipX = c.flip;
+            this.transform.position = jumpCurve.startVec;
+            this.Anim.skeleton.flipX = jumpCurve.flip;
 
             // Widens the 0.48 to 0.52 tap window around 0.5 by gameSpeed, the same on every jump.
             // Example: speed 2 gives 0.46 to 0.54.
             this.comboMinT = this.comboCheckT - 0.02f*BuyuManager.Inst.gameSpeed;
             this.comboMaxT = this.comboCheckT + 0.02f*BuyuManager.Inst.gameSpeed;
 
-            Debug.Log("JumpHoldtime  "+(c.time/BuyuManager.Inst.gameSpeed));
-            this.timebc.SetFishParams(c.startVec,c.centerVec,c.endVec,c.time/BuyuManager.Inst.gameSpeed,cb,c.flip,false);
+            Debug.Log("JumpHoldtime  "+(jumpCurve.time/BuyuManager.Inst.gameSpeed));
+            this.timebc.SetFishParams(jumpCurve.startVec,jumpCurve.centerVec,jumpCurve.endVec,jumpCurve.time/BuyuManager.Inst.gameSpeed,cb,jumpCurve.flip,false);
             this.checkJumpMaxCb = maxCb;
             this.endshowFlag = true;
         }

@@ -119,18 +119,18 @@ namespace Game
         private HoldEffect createHoldEffect(int type)
         {
             // Any type other than 1 or 3 leaves the path empty.
-            string create = string.Empty;
+            string createName = string.Empty;
             switch (type)
             {
                 case bai_down_Type:
-                    create = bai_hold;
+                    createName = bai_hold;
                     break;
                 case ye_down_Type:
-                    create = ye_hold;
+                    createName = ye_hold;
                     break;
             }
 
-            HoldEffect effect = AppMain.Inst.ModelMgr.CreateHitEffect(create).GetComponent<HoldEffect>();
+            HoldEffect effect = AppMain.Inst.ModelMgr.CreateHitEffect(createName).GetComponent<HoldEffect>();
             // Parenting to the scene keeps every pooled effect under one root.
             effect.transform.SetParent(BuyuManager.Inst.scene.transform);
             holdEffectList.Add(effect);

@@ -16,8 +16,8 @@ namespace Game
         /// centred pivot. At 1 pixel per unit the sprite is 128 world units wide, and the texture
         /// must be at least 128x128.
         /// </summary>
-        private Rect nrect = new Rect(0, 0, 128, 128);
-        private Vector2 np = Vector2.one * 0.5f;
+        private Rect baitRect = new Rect(0, 0, 128, 128);
+        private Vector2 baitPivot = Vector2.one * 0.5f;
 
         /// <summary>
         /// These paths are passed to ResMgr.Load exactly as written.
@@ -208,7 +208,7 @@ namespace Game
            
             GameObject art = (GameObject)Instantiate(goRes);
             // Here path is a full resource path for a texture, with no prefix added.
-            Sprite spr = Sprite.Create(AppMain.Inst.ResMgr.Load(path) as Texture2D, nrect, np, 1);
+            Sprite spr = Sprite.Create(AppMain.Inst.ResMgr.Load(path) as Texture2D, baitRect, baitPivot, 1);
             art.GetComponent<SpriteRenderer>().sprite = spr;
             return art;
         }

@@ -60,9 +60,9 @@ namespace Game
             }
         }
 
-        public void EnableBf(bool flag)
+        public void EnableBf(bool enable)
         {
-            if (!flag)
+            if (!enable)
             {
                 bonefollower.enabled = false;
             }
