@@ -143,8 +143,7 @@ namespace Game
             }
             else
             {
-                Tweener tw = this.transform.DOMove(target,t);
-                tw.OnComplete(cb);
+                this.transform.DOMove(target,t).OnComplete(cb);
             }
         }
 

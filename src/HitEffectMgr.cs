@@ -66,8 +66,7 @@ namespace Game
                     return data;
                 }
             }
-            HoldEffect cacheEffect = createHoldEffect(type);
-            return cacheEffect;
+            return createHoldEffect(type);
 
         }
 
@@ -82,8 +81,7 @@ namespace Game
                 }
             }
 
-            HitEffect cacheEffect = createEffect(type);
-            return cacheEffect;
+            return createEffect(type);
         }
 
         public HitEffect GetHitEffect(int pos,int level)
@@ -107,8 +105,7 @@ namespace Game
                 }
             }
 
-            HitEffect cacheEffect = createEffect(type);
-            return cacheEffect;
+            return createEffect(type);
         }
 
         public HitEffect GetEndShowEffect()

@@ -75,8 +75,7 @@ namespace Game
         {
             var goRes = AppMain.Inst.ResMgr.Load(prefab);
           
-            GameObject go = (GameObject)Instantiate(goRes);
-            return go;
+            return (GameObject)Instantiate(goRes);
         }
 
       
@@ -128,8 +127,7 @@ namespace Game
         /// <returns></returns>
         public GameObject CreateFish(string path)
         {
-            GameObject go = createSpineModel(fishPrefabPath, "Model/Fish/" + path,true);
-            return go;
+            return createSpineModel(fishPrefabPath, "Model/Fish/" + path,true);
         }
 
         /// <summary>
@@ -139,8 +137,7 @@ namespace Game
         /// <returns></returns>
         public GameObject CreateChuan(string path)
         {
-            GameObject go = createSpineModel(shipPrefabPath, string.Empty, true);
-            return go;
+            return createSpineModel(shipPrefabPath, string.Empty, true);
         }
 
         /// <summary>
@@ -149,8 +146,7 @@ namespace Game
         /// <returns></returns>
         public GameObject CreateHai()
         {
-            GameObject go = CreateModel(haiPrefabPath);
-            return go;
+            return CreateModel(haiPrefabPath);
         }
 
         /// <summary>
@@ -159,26 +155,22 @@ namespace Game
         public GameObject CreateShuihua(string path)
         {
             // Splash skeletons are looked up under Model/Other/, not Model/Fish/.
-            GameObject go = createSpineModel(ShuihuaPrefabPath, "Model/Other/" +path, true);
-            return go;
+            return createSpineModel(ShuihuaPrefabPath, "Model/Other/" +path, true);
         }
 
         public GameObject CreateShuihuaBigEffect()
         {
-            GameObject go = CreateModel(ShuihuaEffectBigPrefabPath);
-            return go;
+            return CreateModel(ShuihuaEffectBigPrefabPath);
         }
 
         public GameObject CreateShuihuaSmallEffect()
         {
-            GameObject go = CreateModel(ShuihuaEffectSmallPrefabPath);
-            return go;
+            return CreateModel(ShuihuaEffectSmallPrefabPath);
         }
 
         public GameObject CreateBaitEffect()
         {
-            GameObject go = CreateModel(ShuihuaEffectBaitPrefabPath);
-            return go;
+            return CreateModel(ShuihuaEffectBaitPrefabPath);
         }
 
         /// <summary>
@@ -187,8 +179,7 @@ namespace Game
         /// <returns></returns>
         public GameObject CreateClickEffect()
         {
-            GameObject go = createSpineModel(ClickEffectPrefabPath, string.Empty, true);
-            return go;
+            return createSpineModel(ClickEffectPrefabPath, string.Empty, true);
         }
 
         /// <summary>
@@ -198,8 +189,7 @@ namespace Game
         public GameObject CreateZhonghai()
         {
             var goRes = AppMain.Inst.ResMgr.Load(zhonghaiPrefabPath);
-            GameObject go = (GameObject)Instantiate(goRes);
-            return go;
+            return (GameObject)Instantiate(goRes);
         }
 
 
@@ -217,8 +207,7 @@ namespace Game
         {
             var goRes = AppMain.Inst.ResMgr.Load(FishBaitPrefabPath);
           
-            GameObject go = (GameObject)Instantiate(goRes);
-            return go;
+            return (GameObject)Instantiate(goRes);
         }
 
 
@@ -228,8 +217,7 @@ namespace Game
         /// <returns></returns>
         public GameObject CreateBuyu()
         {
-            GameObject go = CreateModel(BuyuPrefabPath);
-            return go;
+            return CreateModel(BuyuPrefabPath);
         }
 
         /// <summary>
@@ -258,8 +246,7 @@ namespace Game
 
         public GameObject CreateGold()
         {
-            GameObject go = CreateModel("Model/Prefab/Gold");
-            return go;
+            return CreateModel("Model/Prefab/Gold");
         }
 
         /// <summary>
@@ -268,8 +255,7 @@ namespace Game
         /// <returns></returns>
         public GameObject CreateQteSmallModel()
         {
-            GameObject go = createSpineModel(QteSmallModelPrefabPath, string.Empty, true);
-            return go;
+            return createSpineModel(QteSmallModelPrefabPath, string.Empty, true);
         }
 
         /// <summary>
@@ -278,20 +264,17 @@ namespace Game
         /// <returns></returns>
         public GameObject CreateQteBigModel()
         {
-            GameObject go = createSpineModel(QteBigModelPrefabPath, string.Empty, true);
-            return go;
+            return createSpineModel(QteBigModelPrefabPath, string.Empty, true);
         }
 
         public GameObject CreateQteBodyModel()
         {
-            GameObject go = createSpineModel(QteBodyModelPrefabPath, string.Empty, true);
-            return go;
+            return createSpineModel(QteBodyModelPrefabPath, string.Empty, true);
         }
 
         public GameObject CreateQteBodyBadModel()
         {
-            GameObject go = createSpineModel(QteBodyModelBadPrefabPath, string.Empty, true);
-            return go;
+            return createSpineModel(QteBodyModelBadPrefabPath, string.Empty, true);
         }
 
 
@@ -309,43 +292,36 @@ namespace Game
             
             // "_SkeletonData" is appended to the path, so "Model/Fish/a" loads
             // "Model/Fish/a_SkeletonData".
-            SkeletonDataAsset skeletonDataAsset = (SkeletonDataAsset)AppMain.Inst.ResMgr.Load(path + "_SkeletonData");
-
-            return skeletonDataAsset;
+            return (SkeletonDataAsset)AppMain.Inst.ResMgr.Load(path + "_SkeletonData");
 
 
         }
 
         public GameObject CreateRainEffect()
         {
-            GameObject go = CreateModel(RainEffectPrefabPath);
-            return go;
+            return CreateModel(RainEffectPrefabPath);
         }
 
         public GameObject CreateFlashEffect()
         {
-            GameObject go = CreateModel(FlashEffectPrefabPath);
-            return go;
+            return CreateModel(FlashEffectPrefabPath);
         }
 
         public GameObject CreateSpineModelForUI(string path,bool init = true)
         {
             // With init false, Initialize is left to the caller, who can set more on the skeleton
             // first.
-            GameObject go = createSpineModel(SpineUIPrefabPath, path, init);
-            return go;
+            return createSpineModel(SpineUIPrefabPath, path, init);
         }
 
         public GameObject CreateRoleModel(string path)
         {
-            GameObject go = createSpineModel(RoleModelPrefabPath, string.Empty, true);
-            return go;
+            return createSpineModel(RoleModelPrefabPath, string.Empty, true);
         }
 
         public GameObject CreateShipRoleModel()
         {
-            GameObject go = CreateModel(ShipRoleModelPrefabPath);
-            return go;
+            return CreateModel(ShipRoleModelPrefabPath);
         }
 
         /// <summary>
@@ -362,16 +338,14 @@ namespace Game
 
         public GameObject CreateQteMoveElement(string path)
         {
-            GameObject go = createSpineModel(BuyuQteElePrefabPath, path, true);
-            return go;
+            return createSpineModel(BuyuQteElePrefabPath, path, true);
         }
 
 
         public GameObject CreateLineQteElement()
         {
             var goRes = AppMain.Inst.ResMgr.Load("Model/Prefab/Element/LineEle");
-            GameObject go = (GameObject)Instantiate(goRes);
-            return go;
+            return (GameObject)Instantiate(goRes);
         }
 
 
@@ -379,15 +353,13 @@ namespace Game
         {
 
             // The caller gives the full prefab path, unlike the fixed-path creators.
-            GameObject go = CreateModel(path);
-            return go;
+            return CreateModel(path);
 
         }
 
         public GameObject CreateComboEffect()
         {
-            GameObject go = CreateModel("Model/Prefab/ComboHoldEffect");
-            return go;
+            return CreateModel("Model/Prefab/ComboHoldEffect");
         }
 
     }
