@@ -38,7 +38,7 @@ namespace Game
             template.SetActive(false);
             for (int i = 0; i < count; i++)
             {
-                GameObject go = (GameObject)Object.Instantiate(template);
+                GameObject go = Object.Instantiate(template);
                 available.Push(go);
             }
         }
@@ -52,7 +52,7 @@ namespace Game
             }
             if (go == null)
             {
-                go = (GameObject)Object.Instantiate(template);
+                go = Object.Instantiate(template);
             }
             go.SetActive(true);
             return go;
