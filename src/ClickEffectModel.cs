@@ -9,7 +9,7 @@ namespace Game
         void Start()
         {
             anim = this.gameObject.GetComponent<Spine.Unity.SkeletonAnimation>();
-            anim.state.Complete += new Spine.AnimationState.TrackEntryDelegate(onComplete);
+            anim.state.Complete += onComplete;
             // The effect plays once, and onComplete then destroys the object.
             anim.state.SetAnimation(0, "effect", false);
         }

@@ -41,7 +41,7 @@ namespace Game
                 return;
             }
             Anim = this.GetComponent<Spine.Unity.SkeletonAnimation>();
-            Anim.state.Complete += new Spine.AnimationState.TrackEntryDelegate(onComplete);
+            Anim.state.Complete += onComplete;
             inited = true;
         }
     }

@@ -19,8 +19,8 @@ namespace Game
             init();
 
             // The handlers are empty and only attach listeners.
-            Anim.state.Complete += new Spine.AnimationState.TrackEntryDelegate(onComplete);
-            Anim.state.Event += new Spine.AnimationState.TrackEntryEventDelegate(onEvent);
+            Anim.state.Complete += onComplete;
+            Anim.state.Event += onEvent;
         }
         void onComplete(Spine.TrackEntry trackEntry)
         {

@@ -55,8 +55,8 @@ namespace Game
 
         void Start()
         {
-            rolemodel.Anim.state.Complete += new Spine.AnimationState.TrackEntryDelegate(OnComplete);
-            rolemodel.Anim.state.Start += new Spine.AnimationState.TrackEntryDelegate(onRoleStart);
+            rolemodel.Anim.state.Complete += OnComplete;
+            rolemodel.Anim.state.Start += onRoleStart;
         }
 
         private void buildSoundDic()
