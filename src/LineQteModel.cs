@@ -271,7 +271,7 @@ namespace Game
                
                 this.eventAdded = false;
             }
-            if(temp.clickType==2)
+            if(temp.clickType==QteClickMgr.ClickType_Left_Clicking)
             {
                 this.barRender.sprite = this.sprites[0];
             }
