@@ -81,7 +81,7 @@ namespace Game
                 // instead, tagged source 1 for the bag.
                 con.PreventDefault();
             }
-            var data = new HomeMoveData(1, Item);
+            var data = new HomeMoveData(HomeConst.HomeSourceBox, Item);
             DragDropManager.inst.StartDrag(this, imgLoader.url, data);
         }
     }

@@ -247,7 +247,7 @@ namespace Game
 
             // Source 1 is the bag, and any other value is a move within the grid. The grid view is
             // refreshed with the move data.
-            if (data.sourType == 1)
+            if (data.sourType == HomeConst.HomeSourceBox)
             {
                 AppMain.Inst.ViewMgr.GetView<HomePanel>("HomePanel").RefreshBoxItem();
             }
@@ -436,7 +436,7 @@ namespace Game
             gridData.RemoveItem(dropItem.ItemData, dropItem.pos);
             AppMain.Inst.ViewMgr.GetView<HomePanel>("HomePanel").ShowMask(dropItem.ItemData.id);
 
-            var data = new HomeMoveData(2, dropItem.ItemData, gridData, dropItem,homeid,gridid);
+            var data = new HomeMoveData(HomeConst.HomeSourceGrid, dropItem.ItemData, gridData, dropItem,homeid,gridid);
             DragDropManager.inst.StartDrag(selectItem, selectItem.ItemImg.url,data);
         }
 

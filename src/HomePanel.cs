@@ -39,7 +39,7 @@ namespace Game
 			boxGroup = contentPane.GetChild("n18").asGroup;
 			// The layout must hold children named grid0 to grid9; the array size and those names
 			// have to agree.
-			gridArray = new HomeGrid[10];
+			gridArray = new HomeGrid[HomeConst.HomeGridCount];
 			for (int i = 0;i<gridArray.Length; i++)
 			{
 				gridArray[i] = contentPane.GetChild("grid"+i).asCom as HomeGrid;
@@ -191,7 +191,7 @@ namespace Game
 			HideMasks ();
 			// Masks are cleared on every drop, but a source type of 1 skips the grid and box
 			// refresh.
-			if (data.sourType == 1)
+			if (data.sourType == HomeConst.HomeSourceBox)
 			{
 				return;
 			}
