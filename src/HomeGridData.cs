@@ -18,7 +18,7 @@ namespace Game
         public List<HomeGridPos> ItemList;
 
         //存储已占用格子
-        private int[] itemGird = new int[4] { 0, 0, 0, 0 };
+        private int[] itemGird = new int[HomeConst.HomeGridLength] { 0, 0, 0, 0 };
 
         public HomeGridData()
         {
@@ -68,29 +68,29 @@ namespace Game
             int type = item.Temp.sizeType;
             switch (type)
             {
-                case 1:
+                case (int)ENUM.ItemSizeType.H1:
                     if (itemGird[pos] == 0) return true;
                     break;
-                case 2:
+                case (int)ENUM.ItemSizeType.H2:
                     if (itemGird[pos] == 0 && itemGird[pos + 1] == 0) return true;
                     break;
-                case 3:
+                case (int)ENUM.ItemSizeType.W2:
                     if (itemGird[pos] == 0 && itemGird[pos + 2] == 0) return true;
                     break;
-                case 4:
+                case (int)ENUM.ItemSizeType.Longth:
                     if (itemGird[pos] == 0 && itemGird[pos + 1] == 0 && itemGird[pos + 3] == 0) return true;
                     break;
-                case 5:
+                case (int)ENUM.ItemSizeType.S1:
                     if (itemGird[pos] == 0 && itemGird[pos + 1] == 0 && itemGird[pos + 2] == 0) return true;
                     break;
-                case 6:
+                case (int)ENUM.ItemSizeType.S2:
                     if (itemGird[pos] == 0 && itemGird[pos + 2] == 0 && itemGird[pos + 3] == 0) return true;
                     break;
                 // Type 7 does not include pos itself and only checks pos+1 to pos+3.
-                case 7:
+                case (int)ENUM.ItemSizeType.Owner:
                     if (itemGird[pos + 1] == 0 && itemGird[pos + 2] == 0 && itemGird[pos + 3] == 0) return true;
                     break;
-                case 8:
+                case (int)ENUM.ItemSizeType.Big:
                     if (itemGird[pos] == 0 && itemGird[pos + 1] == 0 && itemGird[pos + 2] == 0 && itemGird[pos + 3] == 0) return true;
                     break;
             }
@@ -107,7 +107,7 @@ namespace Game
             int type = item.sizeType;
             switch (type)
             {
-                case 1:
+                case (int)ENUM.ItemSizeType.H1:
                     for (int i = 0; i < itemGird.Length; i++)
                     {
                         if (itemGird[i] == 0)
@@ -116,7 +116,7 @@ namespace Game
                         }
                     }
                     break;
-                case 2:
+                case (int)ENUM.ItemSizeType.H2:
                     if (itemGird[0] == 0 && itemGird[1] == 0)
                     {
                         can.Add(0);
@@ -126,7 +126,7 @@ namespace Game
                         can.Add(2);
                     }
                     break;
-                case 3:
+                case (int)ENUM.ItemSizeType.W2:
                     if (itemGird[0] == 0 && itemGird[2] == 0)
                     {
                         can.Add(0);
@@ -136,31 +136,31 @@ namespace Game
                         can.Add(1);
                     }
                     break;
-                case 4:
+                case (int)ENUM.ItemSizeType.Longth:
                     if (itemGird[0] == 0 && itemGird[1] == 0 && itemGird[3] == 0)
                     {
                         can.Add(0);
                     }
                     break;
-                case 5:
+                case (int)ENUM.ItemSizeType.S1:
                     if (itemGird[0] == 0 && itemGird[1] == 0 && itemGird[2] == 0)
                     {
                         can.Add(0);
                     }
                     break;
-                case 6:
+                case (int)ENUM.ItemSizeType.S2:
                     if (itemGird[0] == 0 && itemGird[2] == 0 && itemGird[3] == 0)
                     {
                         can.Add(0);
                     }
                     break;
-                case 7:
+                case (int)ENUM.ItemSizeType.Owner:
                     if (itemGird[1] == 0 && itemGird[2] == 0 && itemGird[3] == 0)
                     {
                         can.Add(0);
                     }
                     break;
-                case 8:
+                case (int)ENUM.ItemSizeType.Big:
                     bool used = false;
                     for (int i = 0; i < itemGird.Length; i++)
                     {
@@ -184,45 +184,45 @@ namespace Game
         /// </summary>
         private void calcItemGrids()
         {
-            itemGird = new int[4];
+            itemGird = new int[HomeConst.HomeGridLength];
             int type = 0;
             foreach (HomeGridPos pos in ItemList)
             {
                 type = pos.ItemData.Temp.sizeType;
                 switch (type)
                 {
-                    case 1:
+                    case (int)ENUM.ItemSizeType.H1:
                         changeGrid(pos.pos);
                         break;
-                    case 2:
+                    case (int)ENUM.ItemSizeType.H2:
                         changeGrid(pos.pos);
                         changeGrid(pos.pos + 1);
                         break;
-                    case 3:
+                    case (int)ENUM.ItemSizeType.W2:
                         changeGrid(pos.pos);
                         changeGrid(pos.pos + 2);
                         break;
-                    case 4:
+                    case (int)ENUM.ItemSizeType.Longth:
                         changeGrid(pos.pos);
                         changeGrid(pos.pos + 1);
                         changeGrid(pos.pos + 3);
                         break;
-                    case 5:
+                    case (int)ENUM.ItemSizeType.S1:
                         changeGrid(pos.pos);
                         changeGrid(pos.pos + 1);
                         changeGrid(pos.pos + 2);
                         break;
-                    case 6:
+                    case (int)ENUM.ItemSizeType.S2:
                         changeGrid(pos.pos);
                         changeGrid(pos.pos + 2);
                         changeGrid(pos.pos + 3);
                         break;
-                    case 7:
+                    case (int)ENUM.ItemSizeType.Owner:
                         changeGrid(pos.pos + 1);
                         changeGrid(pos.pos + 2);
                         changeGrid(pos.pos + 3);
                         break;
-                    case 8:
+                    case (int)ENUM.ItemSizeType.Big:
                         changeGrid(pos.pos);
                         changeGrid(pos.pos + 1);
                         changeGrid(pos.pos + 2);
@@ -254,7 +254,7 @@ namespace Game
         public bool CheckIn(HomeItemData item, int pos)
         {
             List<int> temp = CheckItem(item.Temp);
-            if (item.Temp.sizeType < 4)
+            if (item.Temp.sizeType < (int)ENUM.ItemSizeType.Longth)
             {
                 if (temp.Contains(pos))
                 {

@@ -25,41 +25,41 @@ namespace Game
         /// </summary>
         private void changeGrid()
         {
-            usegrid = new int[4];
+            usegrid = new int[HomeConst.HomeGridLength];
             switch (ItemData.Temp.sizeType)
             {
-                case 1:
+                case (int)ENUM.ItemSizeType.H1:
                     usegrid[pos] = 1;
                     break;
-                case 2:
+                case (int)ENUM.ItemSizeType.H2:
                     usegrid[pos] = 1;
                     usegrid[pos + 1] = 1;
                     break;
-                case 3:
+                case (int)ENUM.ItemSizeType.W2:
                     usegrid[pos] = 1;
                     usegrid[pos + 2] = 1;
                     break;
-                case 4:
+                case (int)ENUM.ItemSizeType.Longth:
                     usegrid[pos] = 1;
                     usegrid[pos + 1] = 1;
                     usegrid[pos + 3] = 1;
                     break;
-                case 5:
+                case (int)ENUM.ItemSizeType.S1:
                     usegrid[pos] = 1;
                     usegrid[pos + 1] = 1;
                     usegrid[pos + 2] = 1;
                     break;
-                case 6:
+                case (int)ENUM.ItemSizeType.S2:
                     usegrid[pos] = 1;
                     usegrid[pos + 2] = 1;
                     usegrid[pos + 3] = 1;
                     break;
-                case 7:
+                case (int)ENUM.ItemSizeType.Owner:
                     usegrid[pos + 1] = 1;
                     usegrid[pos + 2] = 1;
                     usegrid[pos + 3] = 1;
                     break;
-                case 8:
+                case (int)ENUM.ItemSizeType.Big:
                     usegrid[pos] = 1;
                     usegrid[pos + 1] = 1;
                     usegrid[pos + 2] = 1;
