@@ -51,7 +51,7 @@ namespace Game
 
             // A drop places an item; a touch on a filled cell picks an item back up for dragging.
             this.onDrop.Add(dragEnd);
-            this.onTouchBegin.Add(dropItem);
+            this.onTouchBegin.Add(pickUpItem);
         }
 
         /// <summary>
@@ -105,12 +105,12 @@ namespace Game
         public void CheckTakeIn(int id)
         {
             #region 根据传入物品的数据显示放入后格子的变化（主要是尺寸）
-            var tempGrid = AppMain.Inst.ConfigMgr.SpecialItemConfig.Get(id);
-            var type = tempGrid.sizeType;
+            var itemTemp = AppMain.Inst.ConfigMgr.SpecialItemConfig.Get(id);
+            var type = itemTemp.sizeType;
 
             // A null or empty result means the item fits nowhere, so no preview is drawn and
             // existing masks stay.
-            var indexs = gridData.CheckItem(tempGrid);
+            var indexs = gridData.CheckItem(itemTemp);
 
             //根据结果显示物品遮罩
             if (indexs == null || indexs.Count == 0)
@@ -133,10 +133,10 @@ namespace Game
             //创建Mask
             foreach (var data in indexs)
             {
-                var homeGridItem = UIPackage.CreateObject("Home", "HomeGridMask").asCom as HomeGridMask;
-                homeGridItem.SetData(tempGrid.sizeType, data);
-                AddChild(homeGridItem);
-                maskList.Add(homeGridItem);
+                var gridMask = UIPackage.CreateObject("Home", "HomeGridMask").asCom as HomeGridMask;
+                gridMask.SetData(itemTemp.sizeType, data);
+                AddChild(gridMask);
+                maskList.Add(gridMask);
             }
 
             #endregion
@@ -173,7 +173,7 @@ namespace Game
             //判断要放入的pos
             var data = (HomeMoveData)con.data;
             // Cells are 118 px, numbered 0 1 on the top row and 2 3 on the bottom. A point at
-            // (130, 20) in the grid is cell 1. Like dropItem, this uses GlobalToLocal.
+            // (130, 20) in the grid is cell 1. Like pickUpItem, this uses GlobalToLocal.
             var local = GlobalToLocal(new Vector2(con.inputEvent.x, con.inputEvent.y));
             var posX = (int)local.x;
             var posY = (int)local.y;
@@ -372,7 +372,7 @@ namespace Game
         /// 拿起物品
         /// </summary>
         /// <param name="con"></param>
-        private void dropItem(EventContext con)
+        private void pickUpItem(EventContext con)
         {
             //获取点击的位置
             var pos = GlobalToLocal(new Vector2(con.inputEvent.x, con.inputEvent.y));
@@ -408,20 +408,20 @@ namespace Game
             }
 
             //判断点击位置有没有物品
-            var dropItem = gridData.GetItemByPos(index);
+            var touchedPos = gridData.GetItemByPos(index);
 
-            if (dropItem == null)
+            if (touchedPos == null)
             {
                 return;
             }
 
             HomeGridItem selectItem = null;
             // The last matching view wins; continue does not stop the loop.
-            foreach (var temp in itemList)
+            foreach (var gridItem in itemList)
             {
-                if (temp.GridPos.ItemData == dropItem.ItemData)
+                if (gridItem.GridPos.ItemData == touchedPos.ItemData)
                 {
-                    selectItem = temp;
+                    selectItem = gridItem;
                     continue;
                 }
             }
@@ -433,10 +433,10 @@ namespace Game
 
             // The item is removed from the data before the drag begins, so the move data keeps the
             // grid and slot it came from.
-            gridData.RemoveItem(dropItem.ItemData, dropItem.pos);
-            AppMain.Inst.ViewMgr.GetView<HomePanel>("HomePanel").ShowMask(dropItem.ItemData.id);
+            gridData.RemoveItem(touchedPos.ItemData, touchedPos.pos);
+            AppMain.Inst.ViewMgr.GetView<HomePanel>("HomePanel").ShowMask(touchedPos.ItemData.id);
 
-            var data = new HomeMoveData(HomeConst.HomeSourceGrid, dropItem.ItemData, gridData, dropItem,homeid,gridid);
+            var data = new HomeMoveData(HomeConst.HomeSourceGrid, touchedPos.ItemData, gridData, touchedPos,homeid,gridid);
             DragDropManager.inst.StartDrag(selectItem, selectItem.ItemImg.url,data);
         }
 

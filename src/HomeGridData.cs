@@ -186,47 +186,47 @@ namespace Game
         {
             itemGird = new int[HomeConst.HomeGridLength];
             int type = 0;
-            foreach (HomeGridPos pos in ItemList)
+            foreach (HomeGridPos gridPos in ItemList)
             {
-                type = pos.ItemData.Temp.sizeType;
+                type = gridPos.ItemData.Temp.sizeType;
                 switch (type)
                 {
                     case (int)ENUM.ItemSizeType.H1:
-                        changeGrid(pos.pos);
+                        changeGrid(gridPos.pos);
                         break;
                     case (int)ENUM.ItemSizeType.H2:
-                        changeGrid(pos.pos);
-                        changeGrid(pos.pos + 1);
+                        changeGrid(gridPos.pos);
+                        changeGrid(gridPos.pos + 1);
                         break;
                     case (int)ENUM.ItemSizeType.W2:
-                        changeGrid(pos.pos);
-                        changeGrid(pos.pos + 2);
+                        changeGrid(gridPos.pos);
+                        changeGrid(gridPos.pos + 2);
                         break;
                     case (int)ENUM.ItemSizeType.Longth:
-                        changeGrid(pos.pos);
-                        changeGrid(pos.pos + 1);
-                        changeGrid(pos.pos + 3);
+                        changeGrid(gridPos.pos);
+                        changeGrid(gridPos.pos + 1);
+                        changeGrid(gridPos.pos + 3);
                         break;
                     case (int)ENUM.ItemSizeType.S1:
-                        changeGrid(pos.pos);
-                        changeGrid(pos.pos + 1);
-                        changeGrid(pos.pos + 2);
+                        changeGrid(gridPos.pos);
+                        changeGrid(gridPos.pos + 1);
+                        changeGrid(gridPos.pos + 2);
                         break;
                     case (int)ENUM.ItemSizeType.S2:
-                        changeGrid(pos.pos);
-                        changeGrid(pos.pos + 2);
-                        changeGrid(pos.pos + 3);
+                        changeGrid(gridPos.pos);
+                        changeGrid(gridPos.pos + 2);
+                        changeGrid(gridPos.pos + 3);
                         break;
                     case (int)ENUM.ItemSizeType.Owner:
-                        changeGrid(pos.pos + 1);
-                        changeGrid(pos.pos + 2);
-                        changeGrid(pos.pos + 3);
+                        changeGrid(gridPos.pos + 1);
+                        changeGrid(gridPos.pos + 2);
+                        changeGrid(gridPos.pos + 3);
                         break;
                     case (int)ENUM.ItemSizeType.Big:
-                        changeGrid(pos.pos);
-                        changeGrid(pos.pos + 1);
-                        changeGrid(pos.pos + 2);
-                        changeGrid(pos.pos + 3);
+                        changeGrid(gridPos.pos);
+                        changeGrid(gridPos.pos + 1);
+                        changeGrid(gridPos.pos + 2);
+                        changeGrid(gridPos.pos + 3);
                         break;
                 }
             }
@@ -253,17 +253,17 @@ namespace Game
         /// </summary>
         public bool CheckIn(HomeItemData item, int pos)
         {
-            List<int> temp = CheckItem(item.Temp);
+            List<int> starts = CheckItem(item.Temp);
             if (item.Temp.sizeType < (int)ENUM.ItemSizeType.Longth)
             {
-                if (temp.Contains(pos))
+                if (starts.Contains(pos))
                 {
                     return true;
                 }
             }
             else
             {
-                if (temp.Count != 0)
+                if (starts.Count != 0)
                 {
                     return true;
                 }

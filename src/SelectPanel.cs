@@ -444,11 +444,11 @@ namespace Game
         {
             for (var i = 0; i < songList.numChildren; i++)
             {
-                SelectItem star = (SelectItem)songList.GetChildAt(i);
+                SelectItem item = (SelectItem)songList.GetChildAt(i);
                 // Only child 2, the centred one, is marked as current.
-                star.Refresh(levelIndex, i == 2);
-                star.ChangeLevel(levelIndex);
-                star.InvalidateBatchingState();
+                item.Refresh(levelIndex, i == 2);
+                item.ChangeLevel(levelIndex);
+                item.InvalidateBatchingState();
             }
         }
 
