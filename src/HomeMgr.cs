@@ -54,8 +54,7 @@ namespace Game
                 return null;
             }
             // index is not range-checked and must be between 0 and HomeGridCount - 1.
-            HomeGridData griddata = HomeDic[homeid][index];
-            return griddata;
+            return HomeDic[homeid][index];
         }
 
         public HomeGridData[] GetHomeDatas(int index)
