@@ -88,13 +88,11 @@ namespace Game
             // Only the third _Wave component differs: 2 when sped up, 0.3 otherwise.
             if (up)
             {
-                UnityEngine.Vector4 a = new UnityEngine.Vector4(3.63f, 0.3f, 2, 1);
-                haiMat.SetVector("_Wave", a);
+                haiMat.SetVector("_Wave", new UnityEngine.Vector4(3.63f, 0.3f, 2, 1));
             }
             else
             {
-                UnityEngine.Vector4 b = new UnityEngine.Vector4(3.63f, 0.3f, 0.3f, 1);
-                haiMat.SetVector("_Wave", b);
+                haiMat.SetVector("_Wave", new UnityEngine.Vector4(3.63f, 0.3f, 0.3f, 1));
             }
 
         }

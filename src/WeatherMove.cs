@@ -23,7 +23,7 @@ namespace Game
         {
             // The tween runs from the current position to EndVec over t seconds.
             time = t;
-            Tweener tweener = this.transform.DOMove(EndVec, time, false);
+            this.transform.DOMove(EndVec, time, false);
         }
 
         public void Reset()
