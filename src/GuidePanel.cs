@@ -91,9 +91,9 @@ namespace Game
         {
             guideList = new List<GuideTemp>();
             var keys = AppMain.Inst.ConfigMgr.GuideConfig.Keys();
-            foreach (var temp in keys)
+            foreach (var key in keys)
             {
-                guideList.Add(AppMain.Inst.ConfigMgr.GuideConfig.Get(temp));
+                guideList.Add(AppMain.Inst.ConfigMgr.GuideConfig.Get(key));
             }
             Debug.Log(guideList);
         }

@@ -37,9 +37,9 @@ namespace Game
 			switch (temp.func) {
 			case 1:
 				
-				string str = AppMain.Inst.ConfigMgr.CNConfig.Get (37).word;
+				string msg = AppMain.Inst.ConfigMgr.CNConfig.Get (37).word;
 				// The guide starts only after the message dialog is confirmed.
-				ShowMsgDialog.CreateMsgDialog (str, guideEnter,null,null);
+				ShowMsgDialog.CreateMsgDialog (msg, guideEnter,null,null);
 				break;
 			case 4:
 				AppMain.Inst.ViewMgr.GetView<DealyPanel> ("DealyPanel").Show ();

@@ -22,11 +22,11 @@ namespace Game
             bar.onChanged.Add(onChanged);
         }
 
-        public void SetData(float num, int type)
+        public void SetData(float volume, int type)
         {
             c1.selectedIndex = type;
             // Rounds to whole percents: a slider set to 40 stores 0.39999998, which shows as 40%.
-            bar.value = (int)(num + 0.5f);
+            bar.value = (int)(volume + 0.5f);
             numText.text = bar.value + "%";
         }
 

@@ -49,10 +49,10 @@ namespace Game
             bgLoader.y = -((int)(scaleRate * 1440) - Screen.height) / 2;
             startImg.y = ((int)(1080 / scaleRate)) * (startImg.y / 1080);
             float screenRate = (float)Screen.width / Screen.height;
-            float fitlerRate = 1920f / 1080f;
+            float designRate = 1920f / 1080f;
             // On screens at least as wide as 16:9, the version text sits on the scaled 1080 edge.
             // On narrower screens it sits on the real bottom edge.
-            if (screenRate >= fitlerRate)
+            if (screenRate >= designRate)
             {
                 versionGroup.y = (1080 / scaleRate) - versionGroup.height;
             }
