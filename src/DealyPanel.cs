@@ -59,7 +59,7 @@ namespace Game
         /// </summary>
         private float oneDis;
 
-        private AudioSource bgad;
+        private AudioSource bgAudio;
 
         /// <summary>
         /// 隐藏时的回调
@@ -141,7 +141,7 @@ namespace Game
             preBtn.onTouchBegin.Add(onTouchPreBtn);
             nextBtn.onTouchBegin.Add(onTouchNextBtn);
 
-            bgad = AppMain.Inst.SoundMgr.BGAudio;
+            bgAudio = AppMain.Inst.SoundMgr.BGAudio;
             getChangeDistance();
             timeText.text = "0.000";
         }

@@ -28,7 +28,7 @@ namespace Game
 		GTextField levelText;
 		GButton shareBtn;
 		QteScoreMgr qtemgr;
-		FishData fishData;
+		FishData shareFishData;
 
 		public JiesuanPanel()
 		{
@@ -141,7 +141,7 @@ namespace Game
 		public void ShowBySuc(QteScoreMgr scoremgr, int money, FishData data)
 		{
 			qtemgr = scoremgr;
-			fishData = data;
+			shareFishData = data;
 			AppMain.Inst.SoundMgr.PlayEffectById (37);
 			c1.selectedIndex = 0;
 			// The hook is attached before Play so the success sound fires at the transition's
@@ -289,7 +289,7 @@ namespace Game
 
 		void clickShareBtn()
 		{
-			AppMain.Inst.ViewMgr.GetView<SharePanel> ("Share").showByData (qtemgr, fishData);
+			AppMain.Inst.ViewMgr.GetView<SharePanel> ("Share").showByData (qtemgr, shareFishData);
 		}
 
 		void onClickRestart()

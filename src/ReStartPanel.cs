@@ -12,7 +12,7 @@ namespace Game
 		NormalBtn restartBtn;
 		NormalBtn returnBtn;
 		Controller c1;
-		int itemid;
+		int fishId;
 
 		public ReStartPanel()
 		{
@@ -38,7 +38,7 @@ namespace Game
 			AppMain.Inst.SoundMgr.StopBackGround();
 			// The fish id is saved because Dispose on the manager runs before the restart and the
 			// id is restored afterwards.
-			itemid = BuyuManager.Inst.FishId;
+			fishId = BuyuManager.Inst.FishId;
 			BuyuManager.Inst.Dispose();
 			// Restores normal speed in case the game was paused or slowed.
 			Time.timeScale = 1f;
@@ -51,7 +51,7 @@ namespace Game
 		void restartGame(object o = null)
 		{
 			Debug.Log("restartGame");
-			BuyuManager.Inst.FishId = itemid;
+			BuyuManager.Inst.FishId = fishId;
 			BuyuManager.Inst.Init();
 			AppMain.Inst.ViewMgr.GetView<BuyuPanel>(typeof(BuyuPanel).Name).Show();
 			Dispose();
