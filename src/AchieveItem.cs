@@ -66,7 +66,7 @@ namespace Game
             enabled = true;
             // Statuses 0 and 1 select page 0. Statuses 2 and 3 both select page 1, and 3 also
             // disables the row. Any other value leaves the controller on the page it last had.
-            switch ((int)achievedata.Status)
+            switch (achievedata.Status)
             {
                 case 0:
                 case 1:

@@ -194,7 +194,7 @@ namespace Game
                 AppMain.Inst.SaveMgr.SetInt("ClickRange", clickRange);
 
                 // ChangeClickRange listeners are notified after the save, with no event payload.
-                GEventCenter<string>.Inst.DispatchEvent("ChangeClickRange", (GEvent)null);
+                GEventCenter<string>.Inst.DispatchEvent("ChangeClickRange", null);
             }
         }
 
@@ -226,7 +226,7 @@ namespace Game
 
                 AppMain.Inst.SaveMgr.SetInt("HitPoint", isHideHitPoint);
 
-                GEventCenter<string>.Inst.DispatchEvent("ChangeHitPoint", (GEvent)null);
+                GEventCenter<string>.Inst.DispatchEvent("ChangeHitPoint", null);
             }
         }
 

@@ -23,7 +23,7 @@ namespace Game
             int num = random.Next(min, max);
             // Negative draws are clamped to 0, so a negative min makes 0 come up more often than
             // other values.
-            num = (int)System.Math.Max(num, 0);
+            num = System.Math.Max(num, 0);
             return num;
         }
         /// <summary>
