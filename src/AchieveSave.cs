@@ -137,8 +137,7 @@ namespace Game
 
         public byte[] SaveByte()
         {
-            byte[] buf = Util.ObjectToBytes(this);
-            return buf;
+            return Util.ObjectToBytes(this);
         }
 
         void checkVersion()

@@ -14,7 +14,6 @@ namespace Game
         public static void GetAward(QuestTemp temp)
         { 
             var itemAward = temp.itemAward;
-            var itemCount = itemAward.Length;
 
             // Entries that are not exactly two non-empty parts are skipped; a non-numeric part
             // makes int.Parse throw.

@@ -170,8 +170,7 @@ namespace Game
 
         public byte[] SaveByte()
         {
-            byte[] res = Util.ObjectToBytes(this);
-            return res;
+            return Util.ObjectToBytes(this);
         }
     }
 }

@@ -262,8 +262,7 @@ namespace Game
             float bpm = float.Parse(bnmtemp.musicBPM, CultureInfo.InvariantCulture);
             // 120 BPM plays at normal speed and 150 BPM at 1.25x. musicBPM must parse as a float
             // with a decimal point.
-            float scale = bpm / 120;
-            t.timeScale = scale;
+            t.timeScale = bpm / 120;
         }
 
         //获取骨骼点至UI坐标
@@ -277,8 +276,7 @@ namespace Game
             //由于fgui坐标原点是左上角,所以需要转换下坐标
             pos_2.y = Screen.height - pos_2.y;
             //这个坐标系和fgui坐标系远点位置不同,需要继续转换下
-            Vector2 pos_3 = GRoot.inst.GlobalToLocal(pos_2);
-            return pos_3;
+            return GRoot.inst.GlobalToLocal(pos_2);
         }
 
         //面板打开动画
