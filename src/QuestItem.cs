@@ -28,7 +28,7 @@ namespace Game
 				type = int.Parse(datas[0]);
 				id = int.Parse(datas[1]);
 				// For type 1 the second field is a gold amount, not a config id.
-				if (type == 1) {
+				if (type == AwardType.Money) {
 					itemIcon.url = "Image/Other/Gold";
 					goldText.text = id.ToString();
 					goldText.visible = true;

@@ -110,7 +110,7 @@ namespace Game
 			fishLoader.visible = true;
 			// Quest type 8 targets a ship, with condition as the ship id; every other type targets
 			// a fish.
-			if (GlobalData.Player.CurQuest.Temp.questType != 8) {
+			if (GlobalData.Player.CurQuest.Temp.questType != QuestMgr.QuestType_Ship) {
 				FishTemp ft = AppMain.Inst.ConfigMgr.FishConfig.Get(GlobalData.Player.CurQuest.Temp.fish);
 				fishLoader.url = "Image/FishHead/" + ft.icon;
 				fishNameLoader.url = "Image/FishName/" + ft.icon;
