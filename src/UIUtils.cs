@@ -16,7 +16,7 @@ namespace Game
     public class UIUtils
     {
         //鱼的id
-        static int restartItemid;
+        static int restartFishId;
         static int buyuHard;
         static float gameSpeed;
         //关闭的面板
@@ -152,7 +152,7 @@ namespace Game
             TakingDataRoot.Inst.FaileBuyu(BuyuManager.Inst.FishId,BuyuManager.Inst.hard,1);
             panel = p;
             AppMain.Inst.SoundMgr.StopBackGround();
-            restartItemid = BuyuManager.Inst.FishId;
+            restartFishId = BuyuManager.Inst.FishId;
             buyuHard = BuyuManager.Inst.hard;
             gameSpeed = BuyuManager.Inst.gameSpeed;
             BuyuManager.Inst.BuyuExit();
@@ -171,7 +171,7 @@ namespace Game
                 panel.Dispose();
             }
 
-            BuyuManager.Inst.FishId = restartItemid;
+            BuyuManager.Inst.FishId = restartFishId;
             BuyuManager.Inst.hard = buyuHard;
             BuyuManager.Inst.Init();
             AppMain.Inst.ViewMgr.GetView<BuyuPanel>(ViewName.BuyuPanel).Show();
@@ -258,8 +258,8 @@ namespace Game
         public static void ChangeTransSpeed(Transition t, int fishid)
         {
             // Only the first bgm of the fish sets the tempo.
-            FishingBgmTemp bnmtemp = AppMain.Inst.ConfigMgr.FishingBgmConfig.Get(AppMain.Inst.ConfigMgr.FishConfig.Get(fishid).fishingBgmId[0]);
-            float bpm = float.Parse(bnmtemp.musicBPM, CultureInfo.InvariantCulture);
+            FishingBgmTemp bgmTemp = AppMain.Inst.ConfigMgr.FishingBgmConfig.Get(AppMain.Inst.ConfigMgr.FishConfig.Get(fishid).fishingBgmId[0]);
+            float bpm = float.Parse(bgmTemp.musicBPM, CultureInfo.InvariantCulture);
             // 120 BPM plays at normal speed and 150 BPM at 1.25x. musicBPM must parse as a float
             // with a decimal point.
             t.timeScale = bpm / 120;
@@ -270,13 +270,13 @@ namespace Game
         {
             Bone bone = Anim.skeleton.FindBone(bonename);
             //骨骼点从角色坐标空间变置世界坐标空间
-            Vector3 pos_1 = Anim.transform.TransformPoint(new Vector3(bone.worldX, bone.worldY, -85));
+            Vector3 worldPos = Anim.transform.TransformPoint(new Vector3(bone.worldX, bone.worldY, -85));
             //世界坐标转换成屏幕坐标
-            Vector3 pos_2 = Camera.main.WorldToScreenPoint(pos_1);
+            Vector3 screenPos = Camera.main.WorldToScreenPoint(worldPos);
             //由于fgui坐标原点是左上角,所以需要转换下坐标
-            pos_2.y = Screen.height - pos_2.y;
+            screenPos.y = Screen.height - screenPos.y;
             //这个坐标系和fgui坐标系远点位置不同,需要继续转换下
-            return GRoot.inst.GlobalToLocal(pos_2);
+            return GRoot.inst.GlobalToLocal(screenPos);
         }
 
         //面板打开动画
@@ -324,14 +324,14 @@ namespace Game
             }, 1f, animDuring);
             // The dialog drops from 120 above its resting y with an elastic ease. SetUpdate(true)
             // lets both tweens run while Time.timeScale is 0.
-            float dy = view.y;
+            float restY = view.y;
             var t2 = DOTween.To(() =>
             {
-                return dy - 120;
+                return restY - 120;
             }, (val) =>
             {
                 view.y = val;
-            }, dy, animDuring);
+            }, restY, animDuring);
             t2.SetEase(Ease.OutElastic);
             t.SetUpdate(true);
             t2.SetUpdate(true);
