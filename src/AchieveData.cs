@@ -87,13 +87,13 @@ namespace Game
         /// <summary>
         /// Orders ascending by the template's sort value.
         /// </summary>
-        public int CompareTo(AchieveData a)
+        public int CompareTo(AchieveData other)
         {
-            if (a.Temp.sort < Temp.sort)
+            if (other.Temp.sort < Temp.sort)
             {
                 return 1;
             }
-            if (a.Temp.sort > Temp.sort)
+            if (other.Temp.sort > Temp.sort)
             {
                 return -1;
             }

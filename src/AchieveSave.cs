@@ -63,11 +63,11 @@ namespace Game
             List<AchieveData> deleteList = new List<AchieveData>();
 
             // find removable
-            foreach (var temp in AchieveList)
+            foreach (var achieve in AchieveList)
             {
-                if (!AppMain.Inst.ConfigMgr.AchieveConfig.ContainsKey(temp.id))
+                if (!AppMain.Inst.ConfigMgr.AchieveConfig.ContainsKey(achieve.id))
                 {
-                    deleteList.Add(temp);
+                    deleteList.Add(achieve);
                 }
             }
 
@@ -75,9 +75,9 @@ namespace Game
             if (deleteList.Count != 0)
             {
                 changed = true;
-                foreach (var temp in deleteList)
+                foreach (var achieve in deleteList)
                 {
-                    AchieveList.Remove (temp);
+                    AchieveList.Remove (achieve);
                 }
                 deleteList.Clear();
                 deleteList = null;
@@ -100,11 +100,11 @@ namespace Game
                 return AchieveList;
             }
             List<AchieveData> list = new List<AchieveData>();
-            foreach (var temp in AchieveList)
+            foreach (var achieve in AchieveList)
             {
-                if (temp.Temp.type == type)
+                if (achieve.Temp.type == type)
                 {
-                    list.Add(temp);
+                    list.Add(achieve);
                 }
             }
             return list;
@@ -117,9 +117,9 @@ namespace Game
         public void Check(int checkType, int param)
         {
             var changed = false;
-            foreach (var temp in AchieveList)
+            foreach (var achieve in AchieveList)
             {
-                if (temp.Check(checkType, param))
+                if (achieve.Check(checkType, param))
                 {
                     changed = true;
                 }

@@ -150,16 +150,16 @@ namespace Game
 
         public PlayerInfo CreateNewPlayer()
         {
-            PlayerInfo cacheInfo = new PlayerInfo();
-            cacheInfo.playerName = "测试名称";
+            PlayerInfo player = new PlayerInfo();
+            player.playerName = "测试名称";
             GameConfigTemp temp = AppMain.Inst.ConfigMgr.GameConfig.Get(1);
-            cacheInfo.Money = temp.initMoney;
+            player.Money = temp.initMoney;
             // The free ship is added before ShipId is set, since the setter requires ownership.
-            cacheInfo.Ships.Add(temp.freeShip);
-            cacheInfo.ShipId = temp.freeShip;
-            cacheInfo.canAcceptQuestList.Add(temp.initialQuest);
+            player.Ships.Add(temp.freeShip);
+            player.ShipId = temp.freeShip;
+            player.canAcceptQuestList.Add(temp.initialQuest);
 
-            return cacheInfo;
+            return player;
         }
 
         public void SaveJson()
