@@ -8,11 +8,11 @@ namespace Game
         }
 
         /// <summary>
-        /// isf picks the first-catch drop table instead of the normal weighted roll.
+        /// isFirstCatch picks the first-catch drop table instead of the normal weighted roll.
         /// </summary>
-        public static void checkFishDrop(bool isf, int fishid)
+        public static void checkFishDrop(bool isFirstCatch, int fishid)
         {
-            if (isf)
+            if (isFirstCatch)
             {
                 firstDownDrop(fishid);
             }
