@@ -9,7 +9,7 @@ namespace Game
     /// </summary>
     public interface IQteModel
     {
-        void SetData(BuyuElementTemp temp, Action ocv, Action sucb, float td, int holdTime, MoveData movedata, float stime);
+        void SetData(BuyuElementTemp temp, Action overCb, Action successCb, float td, int holdTime, MoveData movedata, float stime);
         void OnWarning();
         void OnTouchBegin(int score, int pos);
         void OnTouchEnd();

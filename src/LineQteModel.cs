@@ -255,9 +255,9 @@ namespace Game
         /// 设置数据
         /// </summary>
         /// <param name="temp">temp</param>
-        /// <param name="ocv">失败回调</param>
-        /// <param name="sucocv">成功回调</param>
-        public void SetData(BuyuElementTemp temp,Action ocv,Action sucocv,float timediff,int holdTime,MoveData movedata,float stime)
+        /// <param name="overCb">失败回调</param>
+        /// <param name="successCb">成功回调</param>
+        public void SetData(BuyuElementTemp temp,Action overCb,Action successCb,float timediff,int holdTime,MoveData movedata,float stime)
         {
             // The Spine data asset is reloaded only when the template id changes. Reinitialising
             // drops the old AnimationState, so the Start handler has to be attached again.
@@ -283,8 +283,8 @@ namespace Game
             this.startAnim.transform.localPosition  = Vector3.zero;
             this.barRender.transform.localPosition = this.BarPos;
 
-            this.FaileOverCb = ocv;
-            this.SucOverCb = sucocv;
+            this.FaileOverCb = overCb;
+            this.SucOverCb = successCb;
             SpineUtil.PlayAction(this.startAnim,"idle",true,1,0);
             SpineUtil.PlayAction(this.endAnim,"idle",true,1,0);
             if(!this.eventAdded)

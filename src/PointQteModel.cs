@@ -100,8 +100,8 @@ namespace Game
         /// 设置数据
         /// </summary>
         /// <param name="temp">temp</param>
-        /// <param name="ocv">回调</param>
-        public void SetData(BuyuElementTemp temp,Action ocv,Action sucb,float td,int holdTime,MoveData movedata,float stime)
+        /// <param name="overCb">回调</param>
+        public void SetData(BuyuElementTemp temp,Action overCb,Action successCb,float td,int holdTime,MoveData movedata,float stime)
         {
             // The animation lookup and the event hooks are done once, on first SetData, so
             // repeated reuse does not stack handlers.
@@ -113,7 +113,7 @@ namespace Game
             }
             var timerandId = RandomUtil.Random(10);
             this.eleTemp = temp;
-            this.overCb = ocv;
+            this.overCb = overCb;
             SpineUtil.PlayAction(this.anim,"idle",true,1,0);
             // The skeleton is always flipped on the X axis.
             this.anim.skeleton.FlipX = true;

@@ -120,9 +120,9 @@ namespace Game
 				fishNameLoader.url = "Image/shipName/" + temp.icon;
 				fishLoader.visible = false;
 				shipRoot.visible = true;
-				// getSkinByIndex must run before the next two lines, since it assigns
+				// getSkinById must run before the next two lines, since it assigns
 				// shipRoleModel.
-				shipRoot.SetNativeObject(new GoWrapper(getSkinByIndex(temp.id)));
+				shipRoot.SetNativeObject(new GoWrapper(getSkinById(temp.id)));
 				shipRoleModel.Rolemodel.gameObject.SetActive(false);
 				shipRoleModel.PlayFDefault();
 			}
@@ -162,7 +162,7 @@ namespace Game
 		/// 获取船模型(播放动作)
 		/// </summary>
 		/// <returns>The skin by index.</returns>
-		GameObject getSkinByIndex(int skinId)
+		GameObject getSkinById(int skinId)
 		{
 			GameObject newGameObject = AppMain.Inst.ModelMgr.CreateShipRoleModel();
 			shipRoleModel = newGameObject.GetComponent<ShipRoleModel>();

@@ -35,7 +35,7 @@ namespace Game
             if (id != skinid)
             {
                 id = skinid;
-                shipPoint.SetNativeObject(new GoWrapper(getSkinByIndex(id)));
+                shipPoint.SetNativeObject(new GoWrapper(getSkinById(id)));
                 // The handler is added once per model build, so completions are not counted twice.
                 shipAnim.state.Complete += OnComplete;
             }
@@ -55,7 +55,7 @@ namespace Game
             }
         }
 
-        private GameObject getSkinByIndex(int skinId)
+        private GameObject getSkinById(int skinId)
         {
             GameObject go = AppMain.Inst.ModelMgr.CreateShipRoleModel();
             shiproleModel = go.GetComponent<ShipRoleModel>();
